@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class dialoguehud : MonoBehaviour {
+	
+	public GameObject omyhud;
+	
+	private objecttooltip hudscript;
+
+	/// <summary>
+	/// Picks name and picture by tag: PC uses dialoguevalues, NPC uses convodeets, anything else
+	/// needs a worldobject component, or this throws.
+	/// </summary>
+	public void chudata(GameObject ohud){
+		omyhud=ohud;
+		hudscript=omyhud.GetComponent<objecttooltip>();
+		
+		string myname=string.Empty;
+		Texture moo;
+		
+		if (this.gameObject.tag=="PC"){
+			dialoguevalues cvals=this.gameObject.GetComponent<dialoguevalues>();
+			myname=cvals.sfullname;
+			moo=cvals.txbase;
+		}else if (this.gameObject.tag=="NPC"){
+			convodeets divvies=this.gameObject.GetComponent<convodeets>();
+			// NPC tooltip reads as object name, colon, then short description.
+			myname=this.gameObject.name+": "+divvies.sdescript;
+			moo=divvies.txbase;
+		}else{
+			worldobject wobvalues=this.gameObject.GetComponent<worldobject>();
+			myname=wobvalues.sdescript;
+			moo=wobvalues.ttexture;
+		}
+		objecttooltip dashud=ohud.GetComponent<objecttooltip>();
+		dashud.sdefaltdescription=myname;
+		dashud.tdefaulttexture=moo;
+	}
+	
+	/// <summary>
+	/// hudscript is only set by chudata, so a tooltip before that call throws.
+	/// </summary>
+	void OnTooltip(bool show){
+		if (show){
+			hudscript.showbaloon();
+		}else{
+			hudscript.clearbaloon(true);
+		}
+	}
+}
