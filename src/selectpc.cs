@@ -33,7 +33,7 @@ public class selectpc : MonoBehaviour
 				{
 					walkscript.selectpc(hit.transform.gameObject);
 					
-					walkingpc walkingscript = ocontrol.GetComponent<walkingpc>();
+					walkingpc walkingscript = hit.transform.gameObject.GetComponent<walkingpc>();
 					
 					GameObject oselectsquare = walkingscript.opcselectbutton;
 					UIToggle opressed = oselectsquare.GetComponent<UIToggle>();
