@@ -136,16 +136,14 @@ namespace UnityEngine
 		static void Kill(Object o)
 		{
 			o.destroyed = true;
-			GameObject g = o as GameObject;
-			Component c = o as Component;
-			if (g != null)
+			if (o is GameObject g)
 			{
 				foreach (Transform t in g.transform) Kill(t.gameObject);
 				foreach (Component k in g.comps) { k.destroyed = true; components.Remove(k); }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 				objects.Remove(g);
 			}
-			else if (c != null && !(c is Transform)) { c.go.comps.Remove(c); components.Remove(c); }
+			else if (o is Component c && !(c is Transform)) { c.go.comps.Remove(c); components.Remove(c); }
 		}
 
 		// Mouse events from Camera.main through the mouse, to the collider's object under it.
