@@ -198,7 +198,7 @@ public class attackmodes : MonoBehaviour
 		// Booster target syntax 4 to 6 overrides the attack's own bane type: 4 behaves like 0, 5
 		// like 1, 6 like 2.
 		bool bhitnboost = false;
-		if (iboosterstats[12] > 4)
+		if (iboosterstats[12] >= 4)
 		{
 			bhitnboost = true;
 		}

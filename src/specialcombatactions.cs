@@ -501,7 +501,7 @@ public class specialcombatactions : MonoBehaviour
 			GameObject[] oadjacentsquares = new GameObject[8];
 			oadjacentsquares = teletargetsquare.adjacentsquares;
 			
-			for (int i = 0; i < 9; i++)
+			for (int i = 0; i < 8; i++)
 			{
 				ClickSquare adjacentsquarestats = oadjacentsquares[i].GetComponent<ClickSquare>();
 				

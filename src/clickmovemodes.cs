@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// A combat command button: picks the power and booster, runs their specials' first phase and
+/// opens the action phase.
+/// </summary>
+public class clickmovemodes : MonoBehaviour 
+{
+	public static int ilastspecialattack;
+	public static int ilastspecialbooster;
+	
+	public GameObject omaster;
+	public int ipower;
+	public int ibooster;
+	
+	// NGUI's hover on the button tells the board to ignore clicks under the GUI
+	void OnHover (bool bisover)
+	{
+		guimaster.bisovergui = bisover;
+	}
+	
+	void OnClick ()
+	{
+		if (pcstate.bdonothing)
+		{
+			return;
+		}
+		attackmodes attackscript = omaster.GetComponent<attackmodes>();
+		guimaster guiscript = omaster.GetComponent<guimaster>();
+		specialcombatactions actionscript = omaster.GetComponent<specialcombatactions>();
+		
+		// a power locked in by a special action wins over the button's own
+		GameObject opower = attackscript.owhichpower(ipower);
+		if (guiscript.olockedinpower)
+		{
+			opower = guiscript.olockedinpower;
+		}
+		GameObject obooster = attackscript.owhichbooster(ibooster);
+		attackmodes.oattackpower = opower;
+		attackmodes.oattackbooster = obooster;
+		ilastspecialattack = opower.GetComponent<attackpower>().iattackturnspecial;
+		ilastspecialbooster = obooster.GetComponent<attackpower>().iattackturnspecial;
+		print("command: " + opower.name + " + " + obooster.name);
+		
+		actionscript.specialaction(ilastspecialattack, 1, false, opower, null);
+		actionscript.specialaction(ilastspecialbooster, 1, false, obooster, null);
+		omaster.GetComponent<turncombat>().moveturn(3);
+	}
+}
