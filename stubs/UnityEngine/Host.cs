@@ -234,7 +234,7 @@ namespace UnityEngine
 			bool engine = src.GetType().Assembly == typeof(Host).Assembly;
 			for (Type t = src.GetType(); t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (engine || f.IsPublic && !f.IsNotSerialized && Saved(f.FieldType)) f.SetValue(dst, Value(f.GetValue(src), map));
+					if (engine || f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) && Saved(f.FieldType)) f.SetValue(dst, Value(f.GetValue(src), map));
 			if (dst is Component) ((Component)dst).Copied();
 		}
 		static bool Saved(Type t)
@@ -243,7 +243,7 @@ namespace UnityEngine
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Saved(t.GetGenericArguments()[0]);
 			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || Plain(t);
 		}
-		static bool Plain(Type t) { return t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System")); }
+		static bool Plain(Type t) { return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System")); }
 		static object Value(object v, Dictionary<object, object> map)
 		{
 			if (v == null || v is string || v.GetType().IsValueType) return v;
@@ -290,7 +290,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Vector3 mousePosition { get { return Host.mousePosition; } }
-		public static bool GetKeyDown(KeyCode key) { return key >= KeyCode.Mouse0 && key <= KeyCode.Mouse6 ? Host.buttons[key - KeyCode.Mouse0] : Host.keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return Host.keys.Contains(key) || key >= KeyCode.Mouse0 && key <= KeyCode.Mouse6 && Host.buttons[key - KeyCode.Mouse0]; }
 		public static bool GetMouseButtonDown(int button) { return Host.buttons[button]; }
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && Host.buttons[0]; }
 	}
