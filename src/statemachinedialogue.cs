@@ -295,7 +295,7 @@ public class statemachinedialogue : MonoBehaviour
 			if(bnull) nullreply();
 			else greyreply();
 		}
-		if(!btestforfail && oreplies[ireply] != null)
+		if(bqualifies && !btestforfail)
 		{
 			oreplyknacks[ireply] = oknack;
 			showreply();
