@@ -135,15 +135,17 @@ namespace UnityEngine
 		internal static void ScheduleDestroy(Object o, float t) { doomed.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }
 		static void Kill(Object o)
 		{
-			o.destroyed = true;
+			if (o.destroyed) return;
 			if (o is GameObject g)
 			{
 				foreach (Transform t in g.transform) Kill(t.gameObject);
-				foreach (Component k in g.comps) { k.destroyed = true; components.Remove(k); }
+				foreach (Component k in g.comps) { components.Remove(k); k.destroyed = true; }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 				objects.Remove(g);
 			}
-			else if (o is Component c && !(c is Transform)) { c.go.comps.Remove(c); components.Remove(c); }
+			else if (o is Transform) return;
+			else if (o is Component c) { c.go.comps.Remove(c); components.Remove(c); }
+			o.destroyed = true;
 		}
 
 		// Mouse events from Camera.main through the mouse, to the collider's object under it.
