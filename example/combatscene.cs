@@ -14,8 +14,8 @@ public static class combatscene
 	public static GameObject[] ounits = new GameObject[6];
 	public static attackpower opower, obooster;
 	// squares (x step, z step) of A, B, C (one side) and X, Y, Z (the other); the wall's square
-	public static int[,] iplaces = { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 5, 3 }, { 5, 5 }, { 3, 5 } };
-	public static int[] iwallplace = { 2, 3 };
+	public static readonly int[,] idefaultplaces = { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 5, 3 }, { 5, 5 }, { 3, 5 } };
+	public static readonly int[] iwallplace = { 2, 3 };
 
 	public static Vector3 spot(int ix, int iz) { return new Vector3(-5 + 2 * ix, 0, -5 + 2 * iz); }
 
@@ -53,8 +53,9 @@ public static class combatscene
 	}
 
 	// Builds the scene inactive, wires it, then activates it (Awake runs then, as at scene load).
-	public static void build()
+	public static void build(int[,] iplaces = null)
 	{
+		iplaces = iplaces ?? idefaultplaces;
 		// the game's statics as a fresh run has them
 		turncombat.bincombat = true; turncombat.ispecialactions = 0; turncombat.ispecialactionsprep = 0;
 		Squaremove.bisshifting = false; guimaster.bisovergui = false; attackmodes.oattackpower = null; attackmodes.oattackbooster = null;

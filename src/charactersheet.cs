@@ -9,7 +9,7 @@ public class charactersheet : MonoBehaviour
 	public int ihitpoints = 10;
 	public bool bisdead = false;
 	public bool bisimmob = false;
-	public int icurrentspeed;
+	public int icurrentspeed = 5;	// the unit's own move until a turn start sets it
 	public int iaccuracy;
 	public int ifightingstyle;
 	
