@@ -53,8 +53,6 @@ public class UIRoot : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-	public float padding;
-
 	// Lays the active children out one under another, in name order, each as tall as its widget.
 	public void Reposition()
 	{
@@ -67,7 +65,7 @@ public class UITable : MonoBehaviour
 		{
 			row.localPosition = new Vector3(0f, y, 0f);
 			UIWidget w = row.GetComponentInChildren<UIWidget>();
-			y -= (w != null ? w.height : 0) + padding;
+			y -= w != null ? w.height : 0;
 		}
 	}
 }
