@@ -38,8 +38,9 @@ public class clickmovemodes : MonoBehaviour
 		GameObject obooster = attackscript.owhichbooster(ibooster);
 		attackmodes.oattackpower = opower;
 		attackmodes.oattackbooster = obooster;
-		ilastspecialattack = opower.GetComponent<attackpower>().iattackturnspecial;
-		ilastspecialbooster = obooster.GetComponent<attackpower>().iattackturnspecial;
+		// iattackstate also fills the stats the specials read (slot 9, the move)
+		ilastspecialattack = opower.GetComponent<attackpower>().iattackstate()[1];
+		ilastspecialbooster = obooster.GetComponent<attackpower>().iattackstate()[1];
 		print("command: " + opower.name + " + " + obooster.name);
 		
 		actionscript.specialaction(ilastspecialattack, 1, false, opower, null);

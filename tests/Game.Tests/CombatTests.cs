@@ -357,4 +357,40 @@ public class CombatTests
 		Assert.Same(U(0), Cs(3, 2).owhosonthis);
 		Assert.Null(Cs(1, 1).owhosonthis);
 	}
+
+	[Fact]
+	public void Speed_specials_read_the_power_at_the_button_and_escape_cancels_them()
+	{
+		Build();
+		combatscene.opower.iattackturnspecial = 2;	// shift move
+		combatscene.opower.imove = 3;
+		ClickButton();
+		Assert.Equal(3, Sheet(0).icurrentspeed);
+		Assert.True(Squaremove.bisshifting);
+		Key(KeyCode.Escape);
+		Assert.Equal(5, Sheet(0).icurrentspeed);
+		Assert.False(Squaremove.bisshifting);
+		Assert.Null(Master.GetComponent<guimaster>().olockedinpower);
+		Assert.Equal(2, turncombat.iturnphase);
+	}
+
+	[Fact]
+	public void Bane_actions_fire_at_turn_start_and_end()
+	{
+		Scene.Reset();
+		combatscene.build();
+		GameObject[] banes = Master.GetComponent<attackmodes>().oattackbanes;
+		banes[1].GetComponent<banedata>().ibanestats[0] = 9;	// immobilize
+		banes[2].GetComponent<banedata>().ibanestats[0] = 7;	// holy light
+		Sheet(0).sufferbane(1);
+		Sheet(0).sufferbane(2);
+		combatscene.frame();
+		Assert.True(Sheet(0).bisimmob);
+		Assert.Equal(0, Sheet(0).icurrentspeed);
+		Assert.Equal(1, Sheet(0).iaccuracy);
+		Master.GetComponent<turncombat>().moveturn(6);
+		Assert.Equal(new[] { 1, 0, 0, 0, 0, 0 }, Sheet(0).ibanes);
+		Assert.Same(banes[1], Sheet(0).oinflictedbanes[0, 0]);
+		Assert.Equal(2, Sheet(0).iinflictedbanescountdown[0]);
+	}
 }
