@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Parent of the board's squares. At Start the first square walks the board so every square and
-/// wall is registered in osquares by column and row.
+/// Parent of the board's squares. At Start the first child square, the board's -x -z corner, walks
+/// the board so every square and wall is registered in osquares by column (+z) and row (+x).
 /// </summary>
 public class gridcontrol : MonoBehaviour 
 {
