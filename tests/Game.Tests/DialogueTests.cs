@@ -141,7 +141,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D1_NodeBuildsReplyLinesFromTheDialogueFile()
+	public void D1_node_builds_reply_lines_from_the_dialogue_file()
 	{
 		Build();
 		GameObject icon = Host.Prefab(new GameObject("faction"));
@@ -158,7 +158,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D2_ChecksGreyOutOrRemoveReplies()
+	public void D2_checks_grey_out_or_remove_replies()
 	{
 		Build();
 		GameObject npc = Npc("Guard", 0, None, R(Check("trusted", true), Line(1)), R(Check("gold", true, 10), Line(2)),
@@ -171,7 +171,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D3_ClickedReplyRunsItsStateAndFollowsReplyChosen()
+	public void D3_clicked_reply_runs_its_state_and_follows_reply_chosen()
 	{
 		Build();
 		GameObject npc = Npc("Guard", 0, None, R(Line(1, true)), R(Check("gold", true, 10), Line(2)), R(Line("three")));
@@ -188,7 +188,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D4_KnacksPickByTypeAndTagAndSwapTheLine()
+	public void D4_knacks_pick_by_type_and_tag_and_swap_the_line()
 	{
 		Build();
 		dialoguevalues v = pc1.GetComponent<dialoguevalues>();
@@ -207,7 +207,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D5_CreedReplyNamesTheCreedAndMakesItCurrent()
+	public void D5_creed_reply_names_the_creed_and_makes_it_current()
 	{
 		Build();
 		dialoguevalues v = pc1.GetComponent<dialoguevalues>();
@@ -221,7 +221,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D6_SequenceShowsItsStageAndKeepsTheEndReply()
+	public void D6_sequence_shows_its_stage_and_keeps_the_end_reply()
 	{
 		Build();
 		GameObject npc = Npc("Guard", 0, None,
@@ -237,7 +237,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D7_IntrigueHubSlotsNodesAndVictory()
+	public void D7_intrigue_hub_slots_nodes_and_victory()
 	{
 		Build();
 		pc1.GetComponent<dialoguevalues>().techniquescripts[0] = Tech("Law", "Critical");
@@ -267,7 +267,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D8_PortraitsViewAndSwitchingSpeakers()
+	public void D8_portraits_view_and_switching_speakers()
 	{
 		Build();
 		GameObject spot = Scene.Obj("balcony", new Vector3(7, 0, 3));
@@ -295,7 +295,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void Checks_UnknownVariablesTargetsStaticsNullAndDefeat()
+	public void Checks_unknown_variables_targets_statics_null_and_defeat()
 	{
 		Build();
 		GameObject other = Scene.Obj("Spy", Vector3.zero);
@@ -325,7 +325,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void Knacks_MustHaveExcludedInvertedAndLockedTarget()
+	public void Knacks_must_have_excluded_inverted_and_locked_target()
 	{
 		Build();
 		dialoguevalues v = pc1.GetComponent<dialoguevalues>();

@@ -1,3 +1,4 @@
+// Merchant jobs M1-M7 (stock, open, tabs, AddItem) and the NGUI example scripts (EquipItems, ChatParticipant, CreateCSV), then their rules.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -58,7 +59,7 @@ public class MerchantTests
 	static bool Shown(Component c) { foreach (Transform t in c.transform) if (!t.gameObject.activeSelf) return false; return true; }
 
 	[Fact]
-	public void M1_StockFillsTheTabsWithCopiesAfterTheWait()
+	public void M1_stock_fills_the_tabs_with_copies_after_the_wait()
 	{
 		NGUIMerchantController c = Shop(3, 0, 1, 2, 3);
 		Host.Frames(10);
@@ -74,7 +75,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M2_RightClickOnTheTraderOpensWeaponsAndTheInventory()
+	public void M2_right_click_on_the_trader_opens_weapons_and_the_inventory()
 	{
 		NGUIMerchantController c = Shop(3, 0, 3);
 		NGUIMerchant m = Open(c);
@@ -87,7 +88,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M3_TabsSwitchAndCloseOrEscapeHideTheWindow()
+	public void M3_tabs_switch_and_close_or_escape_hide_the_window()
 	{
 		NGUIMerchant m = Open(Shop(3, 0, 1, 2));
 		m.gameObject.SendMessage("Armor");
@@ -107,7 +108,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M4_AddItemTakesTheFirstFreePlaceAndNoSecondConsumable()
+	public void M4_add_item_takes_the_first_free_place_and_no_second_consumable()
 	{
 		NGUIMerchantController c = Shop(3, 0, 2);
 		NGUIMerchant m = Open(c);
@@ -125,7 +126,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M5_EquipItemsEquipsByIdThenRemovesItself()
+	public void M5_equip_items_equips_by_id_then_removes_itself()
 	{
 		Scene.Reset();
 		InvDatabase db = Scene.Obj("db", Vector3.zero).AddComponent<InvDatabase>();
@@ -146,7 +147,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M6_ChatParticipantFollowsAndRegisters()
+	public void M6_chat_participant_follows_and_registers()
 	{
 		Scene.Reset();
 		GameObject root = Scene.Obj("hud", Vector3.zero);
@@ -190,14 +191,14 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M7_CreateCSVMergesTheLanguagesByKey()
+	public void M7_create_CSV_merges_the_languages_by_key()
 	{
 		Assert.Equal("KEY,English,French\n\"Hi\",\"Hello\",\"Bonjour\"\n\"Bye\",\"Goodbye\",\"Au revoir\"\n",
 			Csv("English", "Hi = Hello\nBye = Goodbye", "French", "// greetings\nBye = Au revoir\nHi = Bonjour"));
 	}
 
 	[Fact]
-	public void Rules_SlotsSortNumericallyAndFullTabsSkip()
+	public void Rules_slots_sort_numerically_and_full_tabs_skip()
 	{
 		NGUIMerchantController c = Shop(11, 0, 3, 0, 3, 0, 3, 0, 3, 0, 3, 0, 3);
 		Host.Frames(30);
@@ -210,7 +211,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void Rules_CSVFallsBackToTheKeyAndEscapesNewlines()
+	public void Rules_CSV_falls_back_to_the_key_and_escapes_newlines()
 	{
 		string csv = Csv("English", "Hi = Hello\nMulti = one\\ntwo", "French", "Hi =");
 		Assert.Contains("\"Hi\",\"Hello\",\"Hi\"\n", csv);

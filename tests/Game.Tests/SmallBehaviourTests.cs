@@ -1,3 +1,4 @@
+// The small behaviours, each through its own component on objects built in code, in one grouped test.
 using System;
 using UnityEngine;
 using Xunit;
@@ -12,7 +13,7 @@ public class SmallBehaviourTests
 	}
 
 	[Fact]
-	public void SmallBehavioursDoTheirOneThing()
+	public void Small_behaviours_do_their_one_thing()
 	{
 		Scene.Reset();
 		Camera.main.gameObject.AddComponent<UICamera>();
