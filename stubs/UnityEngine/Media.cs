@@ -2,7 +2,6 @@
 // heard: each keeps the state the game sets (colour, parameters, what played) so a run or a test can read it.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -36,12 +35,9 @@ namespace UnityEngine
 		public Quaternion rootRotation { get { return transform.rotation; } }
 		public void SetInteger(string name, int value) { values[name] = value; }
 		public void SetFloat(string name, float value) { values[name] = value; }
-		public void SetBool(string name, bool value) { values[name] = value; }
 		public int GetInteger(string name) { object v; return values.TryGetValue(name, out v) ? (int)v : 0; }
 		public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) ? (float)v : 0f; }
-		public bool GetBool(string name) { object v; return values.TryGetValue(name, out v) && (bool)v; }
 		public void SetLayerWeight(int layer, float weight) { weights[layer] = weight; }
-		public float GetLayerWeight(int layer) { return weights[layer]; }
 		internal override void Copied() { values = new Dictionary<string, object>(values); weights = (float[])weights.Clone(); }
 	}
 
@@ -65,7 +61,6 @@ namespace UnityEngine
 	{
 		public readonly string text;
 		public TextAsset(string text) { this.text = text; }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 	}
 
 	// Walks its object in a straight line toward destination at speed (Host moves it each frame) until it is
