@@ -111,7 +111,7 @@ public static class combatscene
 		clickmovemodes buttonscript = obutton.AddComponent<clickmovemodes>();
 		buttonscript.omaster = omaster; buttonscript.ipower = 1; buttonscript.ibooster = 1;
 
-		// board: the corner square (0,0) is the first child, so gridcontrol starts its walks there
+		// board: the corner square (0,0) is the first child square, so gridcontrol starts its walks there
 		oboard = obj("board", Vector3.zero, null);
 		oboard.SetActive(false);
 		oboard.AddComponent<gridcontrol>();
