@@ -115,12 +115,8 @@ public class statemachinedialogue : MonoBehaviour
 
 	public void newreply () 
 	{
-		// A nulled reply's place goes to the next one.
-		if(ireply < 0 || oreplies[ireply] != null)
-		{
-			ireply = ireplycount;
-			ireplycount++;
-		}
+		ireply = ireplycount;
+		ireplycount++;
 		GameObject oline = NGUITools.AddChild(odialogueparent, oreplyprefab);
 		oline.name = "reply" + ireply;
 		oline.GetComponent<clickboop>().target = gameObject;

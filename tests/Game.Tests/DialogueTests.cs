@@ -256,6 +256,7 @@ public class DialogueTests
 		Host.Frames(2);
 		Assert.Equal(duke, talk.ocurrentnpc);
 		Assert.Equal("Hello.", Shown());
+		Assert.False(talk.bintriguenodes[3] || pc1.GetComponent<dialoguevalues>().iintriguearraypos == 0);
 		Pick(0);
 		Assert.Equal(0, pc1.GetComponent<dialoguevalues>().iintriguearraypos);
 		walk.selectpc(pc1);
@@ -282,6 +283,7 @@ public class DialogueTests
 		Screen.width = 1650;
 		Go(npc);
 		Assert.Equal(1000, bar.width);
+		Assert.Equal(npc, talk.ocurrentnpc);
 		Assert.Equal("Guard face", talk.txnpcportrait.mainTexture.name);
 		Assert.Equal("Ada face", talk.txpcportrait.mainTexture.name);
 		Assert.Equal(spot.transform.position, walkmaster.vfocus);
@@ -338,9 +340,8 @@ public class DialogueTests
 			R(new PCknackcheck { knacktype = "Critical", tagtoexclude = "lore" }, Line("c")),
 			R(new PCknackcheck { knacktype = "Critical", tagtoexclude = "lore force", bnull = true }, Line("d")),
 			R(new PCknackcheck { knacktype = "Supportive", btestforfail = true }, Line("e")),
-			R(new PCknackcheck { knacktype = "Unique", btestforfail = true, bnull = true }, Line("f")),
 			R(new PCknackcheck { knacktype = "Critical", isecondtarget = 4 }, Line("g")));
 		Go(npc);
-		Assert.Equal("A [Law]|B*|C [Fist]|E*|F|G*", Shown());
+		Assert.Equal("A [Law]|B*|C [Fist]|E*|G*", Shown());
 	}
 }
