@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public class InvBaseItem
 {
-	public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket }
+	public enum Slot { None, Body }
 
 	public int id;
 	public Slot slot;
@@ -38,14 +38,12 @@ public class InvGameItem
 {
 	public enum Quality { Broken, Cracked, Worn, Plain, Sturdy, Fine, Tempered, Masterwork, Superior, Rare, Heroic, Ancient, Mythic }
 
-	public int baseItemID;
 	public InvBaseItem baseItem;
 	public Quality quality = Quality.Sturdy;
 	public int itemLevel = 1;
 
 	public InvGameItem(int id, InvBaseItem bi)
 	{
-		baseItemID = id;
 		baseItem = bi;
 	}
 }

@@ -37,21 +37,21 @@ public class UICamera : MonoBehaviour
 		{
 			if (hovered != null)
 			{
-				if (tooltipShown) hovered.SendMessage("OnTooltip", false, SendMessageOptions.DontRequireReceiver);
-				hovered.SendMessage("OnHover", false, SendMessageOptions.DontRequireReceiver);
+				if (tooltipShown) hovered.SendMessage("OnTooltip", false);
+				hovered.SendMessage("OnHover", false);
 			}
 			hovered = over;
 			hoverSince = Time.time;
 			tooltipShown = false;
-			if (over != null) over.SendMessage("OnHover", true, SendMessageOptions.DontRequireReceiver);
+			if (over != null) over.SendMessage("OnHover", true);
 		}
 		if (over == null) return;
 
-		if (Input.GetMouseButtonDown(0)) over.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		if (Input.GetMouseButtonDown(0)) over.SendMessage("OnClick");
 		if (!tooltipShown && Time.time - hoverSince >= tooltipDelay)
 		{
 			tooltipShown = true;
-			over.SendMessage("OnTooltip", true, SendMessageOptions.DontRequireReceiver);
+			over.SendMessage("OnTooltip", true);
 		}
 	}
 }

@@ -19,17 +19,12 @@ namespace HutongGames.PlayMaker
 	{
 		public string StartState;
 		internal PlayMakerFSM component;
-		GameObject go;
 		Dictionary<string, FsmState> states = new Dictionary<string, FsmState>();
 		FsmState active;
 		int entry;
 		bool entering;
 
-		public GameObject GameObject
-		{
-			get { return component != null ? component.gameObject : go; }
-			set { go = value; }
-		}
+		public GameObject GameObject { get { return component != null ? component.gameObject : null; } }
 
 		public string ActiveStateName { get { return active == null ? null : active.Name; } }
 

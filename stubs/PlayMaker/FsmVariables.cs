@@ -40,14 +40,12 @@ namespace HutongGames.PlayMaker
 	[AttributeUsage(AttributeTargets.Class)]
 	public class ActionCategoryAttribute : Attribute
 	{
-		public string Category;
-		public ActionCategoryAttribute(string category) { Category = category; }
+		public ActionCategoryAttribute(string category) { }
 	}
 
 	[AttributeUsage(AttributeTargets.All)]
 	public class TooltipAttribute : Attribute
 	{
-		public string Text;
-		public TooltipAttribute(string text) { Text = text; }
+		public TooltipAttribute(string text) { }
 	}
 }

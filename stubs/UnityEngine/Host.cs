@@ -87,36 +87,32 @@ namespace UnityEngine
 			return methods[(type, name)] = l.ToArray();
 		}
 		// Calls the script's method of that name (taking the value or nothing); an IEnumerator result runs as a coroutine.
-		static bool Call(Component c, string name, object value)
+		static void Call(Component c, string name, object value)
 		{
 			MethodInfo[] ms = Find(c.GetType(), name);
-			if (ms.Length == 0) return false;
+			if (ms.Length == 0) return;
 			MethodInfo m = Array.Find(ms, x => x.GetParameters().Length == 1) ?? ms[0];
 			object r;
 			try { r = m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { value } : null); }
 			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 			if (r is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
-			return true;
 		}
-		internal static bool Send(GameObject go, string name, object value, bool enabledOnly)
+		internal static void Send(GameObject go, string name, object value, bool enabledOnly)
 		{
-			bool any = false;
 			foreach (Component c in go.comps.ToArray())
-				if (!c.destroyed && (!enabledOnly || Live(c))) any |= Call(c, name, value);
-			return any;
+				if (!c.destroyed && (!enabledOnly || Live(c))) Call(c, name, value);
 		}
 
-		class Routine { public MonoBehaviour owner; public IEnumerator e; public object wait; public float until; public int frame; public Coroutine handle; }
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator e)
+		class Routine { public MonoBehaviour owner; public IEnumerator e; public object wait; public float until; public int frame; }
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator e)
 		{
-			Routine r = new Routine { owner = owner, e = e, handle = new Coroutine() };
+			Routine r = new Routine { owner = owner, e = e };
 			routines.Add(r);
 			Step(r);
-			return r.handle;
 		}
 		static void Step(Routine r)
 		{
-			if (!r.e.MoveNext()) { r.handle.done = true; routines.Remove(r); return; }
+			if (!r.e.MoveNext()) { routines.Remove(r); return; }
 			r.wait = r.e.Current; r.frame = frame;
 			if (r.wait is WaitForSeconds) r.until = Time.time + ((WaitForSeconds)r.wait).seconds;
 		}
@@ -127,7 +123,7 @@ namespace UnityEngine
 				if (!routines.Contains(r)) continue;
 				if (r.owner.destroyed || !r.owner.go.activeInHierarchy) { routines.Remove(r); continue; }
 				bool go = r.wait is WaitForEndOfFrame ? endOfFrame
-					: !endOfFrame && r.frame < frame && (r.wait is WaitForSeconds ? Time.time >= r.until - 1e-4f : r.wait is Coroutine ? ((Coroutine)r.wait).done : true);
+					: !endOfFrame && r.frame < frame && (!(r.wait is WaitForSeconds) || Time.time >= r.until - 1e-4f);
 				if (go) Step(r);
 			}
 		}
@@ -192,17 +188,11 @@ namespace UnityEngine
 			if (rb != null && rb.gameObject != self.gameObject) Send(rb.gameObject, "OnTriggerEnter", other, false);
 		}
 
-		// Instantiate: copies a GameObject (or a component's object) with its children and components; references
-		// into the copied hierarchy point at the copies.
+		// Instantiate: copies a GameObject with its children and components; references into the copied hierarchy
+		// point at the copies.
 		internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
 		{
-			GameObject src = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
-			if (src == null)
-			{
-				Object o = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-				o.name = original.name + "(Clone)";
-				return o;
-			}
+			GameObject src = (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = Tree(src, null, map);
 			foreach (KeyValuePair<object, object> kv in new List<KeyValuePair<object, object>>(map))
@@ -211,7 +201,7 @@ namespace UnityEngine
 			copy.transform.localPosition = pos ?? src.transform.position;
 			copy.transform.localRotation = rot ?? src.transform.rotation;
 			AwakePending();
-			return (Object)map[original];
+			return copy;
 		}
 		static GameObject Tree(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
@@ -241,7 +231,7 @@ namespace UnityEngine
 		}
 		static bool Saved(Type t)
 		{
-			if (t.IsArray) return Saved(t.GetElementType());
+			if (t.IsArray) return t.GetArrayRank() == 1 && Saved(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Saved(t.GetGenericArguments()[0]);
 			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || Plain(t);
 		}
@@ -255,8 +245,7 @@ namespace UnityEngine
 			if (v is Array)
 			{
 				Array a = (Array)((Array)v).Clone();
-				if (a.Rank == 1) for (int i = 0; i < a.Length; i++) a.SetValue(Value(a.GetValue(i), map), i);
-				else if (a.Rank == 2) for (int i = 0; i < a.GetLength(0); i++) for (int j = 0; j < a.GetLength(1); j++) a.SetValue(Value(a.GetValue(i, j), map), i, j);
+				for (int i = 0; i < a.Length; i++) a.SetValue(Value(a.GetValue(i), map), i);
 				return a;
 			}
 			if (v is IList && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
@@ -273,14 +262,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction { internal bool done; }
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
 	public static class Time
 	{
@@ -310,8 +297,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message, Object context) { Console.WriteLine(message); }
 	}

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 	}
 
 	public class Renderer : Component
@@ -16,7 +15,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material material = new Material();
 		// A copied renderer gets its own material, as Unity makes one per renderer.
-		internal override void Copied() { material = new Material { name = material.name, color = material.color, mainTexture = material.mainTexture }; }
+		internal override void Copied() { material = new Material { name = material.name, color = material.color }; }
 	}
 
 	public class Light : Behaviour
@@ -35,7 +34,6 @@ namespace UnityEngine
 		public Quaternion rootRotation { get { return transform.rotation; } }
 		public void SetInteger(string name, int value) { values[name] = value; }
 		public void SetFloat(string name, float value) { values[name] = value; }
-		public int GetInteger(string name) { object v; return values.TryGetValue(name, out v) ? (int)v : 0; }
 		public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) ? (float)v : 0f; }
 		public void SetLayerWeight(int layer, float weight) { weights[layer] = weight; }
 		internal override void Copied() { values = new Dictionary<string, object>(values); weights = (float[])weights.Clone(); }
@@ -73,11 +71,7 @@ namespace UnityEngine
 		public bool updateRotation = true;
 		public Vector3 velocity;
 		public bool pathPending { get { return false; } }
-		public Vector3 destination
-		{
-			get { return haspath ? target : transform.position; }
-			set { target = value; haspath = true; }
-		}
+		public Vector3 destination { set { target = value; haspath = true; } }
 		public float remainingDistance { get { return haspath ? Vector3.Distance(transform.position, target) : 0f; } }
 		public Vector3 desiredVelocity
 		{

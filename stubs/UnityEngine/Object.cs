@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -27,7 +26,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Host.ScheduleDestroy(obj, t); }
 	}
@@ -40,7 +38,6 @@ namespace UnityEngine
 		internal List<Component> comps = new List<Component>();
 		public readonly Transform transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -121,13 +118,9 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
-			if (!activeInHierarchy) return;
-			if (!Host.Send(this, methodName, value, false) && options == SendMessageOptions.RequireReceiver)
-				Debug.Log("SendMessage " + methodName + " has no receiver!");
+			if (activeInHierarchy) Host.Send(this, methodName, value, false);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
@@ -154,8 +147,6 @@ namespace UnityEngine
 		public Collider collider { get { return go.collider; } }
 		public Light light { get { return go.light; } }
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public Component GetComponent(string typeName) { return go.GetComponent(typeName); }
 		public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
 		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 	}
@@ -168,7 +159,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public static void print(object message) { Console.WriteLine(message); }
-		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+		public void StartCoroutine(IEnumerator routine) { Host.StartCoroutine(this, routine); }
 	}
 
 	// Local position/rotation/scale under an optional parent; world values are worked out through the parents.
@@ -211,8 +202,6 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale { get { return p == null ? localScale : Vector3.Scale(p.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Transform GetChild(int i) { return children[i]; }
 
 		public Vector3 TransformPoint(Vector3 v) { return position + rotation * Vector3.Scale(lossyScale, v); }
@@ -236,8 +225,6 @@ namespace UnityEngine
 		}
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
