@@ -393,4 +393,29 @@ public class CombatTests
 		Assert.Same(banes[1], Sheet(0).oinflictedbanes[0, 0]);
 		Assert.Equal(2, Sheet(0).iinflictedbanescountdown[0]);
 	}
+
+	[Fact]
+	public void Phase_10_bane_actions_upgrade_drain_take_accuracy_and_end_challenges()
+	{
+		Build();
+		specialcombatactions sa = Master.GetComponent<specialcombatactions>();
+		GameObject[] banes = Master.GetComponent<attackmodes>().oattackbanes;
+		banes[1].GetComponent<banedata>().iupgradedbanes[0] = 2;
+		banes[1].GetComponent<banedata>().iupgradedbanes[1] = 1;
+		sa.specialaction(13, 10, false, banes[1], null);	// lich servant: A suffers the upgraded bane
+		Assert.Equal(new[] { 2, 0, 0, 0, 0, 0 }, Sheet(0).ibanes);
+		sa.specialaction(14, 10, false, banes[1], U(3));	// energy drain: upgrade again and inflict on X
+		Assert.Equal(new[] { 2, 2, 0, 0, 0, 0 }, Sheet(0).ibanes);
+		Assert.Same(U(3), Sheet(0).oinflictedbanes[1, 0]);
+		sa.specialaction(14, 10, true, banes[1], U(3));	// cancelled: the inflicted slot is freed
+		Assert.Equal(0, Sheet(0).iinflictedbanescountdown[0]);
+		sa.specialaction(16, 10, false, null, U(3));	// accuracy -1 on X, given back on a cancel
+		Assert.Equal(-1, Sheet(3).iaccuracy);
+		sa.specialaction(16, 10, true, null, U(3));
+		Assert.Equal(0, Sheet(3).iaccuracy);
+		Sheet(4).sufferbane(1);
+		sa.specialaction(17, 10, false, banes[1], null);	// final challenge: child banes 2 and 1 leave every unit
+		Assert.Equal(new int[6], Sheet(0).ibanes);
+		Assert.Equal(new int[6], Sheet(4).ibanes);
+	}
 }
