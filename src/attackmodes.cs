@@ -335,8 +335,8 @@ public class attackmodes : MonoBehaviour
 		while (otargetedsquares[j] != null)
 		{
 			ClickSquare clicksquarescript = otargetedsquares[j].GetComponent<ClickSquare>();
-			//only override previous effects if weight is same or more
-			if (zonescript.izonestats[6] >= clicksquarescript.izoneweight)
+			//only on a square, and only override previous effects if weight is same or more
+			if (clicksquarescript && zonescript.izonestats[6] >= clicksquarescript.izoneweight)
 			{
 				clicksquarescript.izoneweight = zonescript.izonestats[6];
 				clicksquarescript.isquarezone = izone;

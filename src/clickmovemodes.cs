@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A combat command button: picks the power and booster, runs their specials' first phase and
-/// opens the action phase.
+/// A combat command button: picks the power and booster; in the move phase it runs their specials'
+/// first phase and the move phase stays open, after the move it runs their third phase and opens
+/// the action phase.
 /// </summary>
 public class clickmovemodes : MonoBehaviour 
 {
@@ -21,7 +22,7 @@ public class clickmovemodes : MonoBehaviour
 	
 	void OnClick ()
 	{
-		if (pcstate.bdonothing)
+		if (pcstate.bdonothing || (turncombat.iturnphase != 1 && turncombat.iturnphase != 2))
 		{
 			return;
 		}
@@ -43,8 +44,15 @@ public class clickmovemodes : MonoBehaviour
 		ilastspecialbooster = obooster.GetComponent<attackpower>().iattackstate()[1];
 		print("command: " + opower.name + " + " + obooster.name);
 		
-		actionscript.specialaction(ilastspecialattack, 1, false, opower, null);
-		actionscript.specialaction(ilastspecialbooster, 1, false, obooster, null);
+		// in the move phase the specials shape the move (speed, shifting, a locked-in power)
+		if (turncombat.iturnphase == 1)
+		{
+			actionscript.specialaction(ilastspecialattack, 1, false, opower, null);
+			actionscript.specialaction(ilastspecialbooster, 1, false, obooster, null);
+			return;
+		}
+		actionscript.specialaction(ilastspecialattack, 3, false, opower, null);
+		actionscript.specialaction(ilastspecialbooster, 3, false, obooster, null);
 		omaster.GetComponent<turncombat>().moveturn(3);
 	}
 }

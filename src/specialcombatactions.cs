@@ -505,7 +505,7 @@ public class specialcombatactions : MonoBehaviour
 			{
 				ClickSquare adjacentsquarestats = oadjacentsquares[i].GetComponent<ClickSquare>();
 				
-				if (adjacentsquarestats.owhosonthis == null && adjacentsquarestats.isquarezone == 0) //and not banned
+				if (adjacentsquarestats && adjacentsquarestats.owhosonthis == null && adjacentsquarestats.isquarezone == 0) //a square, and not banned
 				{
 					oclickedsquare = oadjacentsquares[i];
 					break;

@@ -73,6 +73,7 @@ public class turncombat : MonoBehaviour
 				pcstate.vfocus = owhosturn.transform.position;
 				guiscript.setpcgui(owhosturn);
 				pcscript.pcstatechange(owhosturn, 1);
+				pcstate.bdonothing = false;
 			}
 		}
 	}
@@ -227,8 +228,8 @@ public class turncombat : MonoBehaviour
 			int[] ibanecountdownarray = new int[20]; //this represents the timer of each inflicted bane
 			ibanecountdownarray = pcsheet.iinflictedbanescountdown;
 			// Countdown rule: a slot at 1 moves to 2, and a slot at 2 removes its bane from the
-			// target it was inflicted on. An effect therefore lasts through one more end of turn
-			// after it is marked.
+			// target it was inflicted on and is freed. An effect therefore lasts through one more
+			// end of turn after it is marked.
 			for(int j = 0; j <= 19; j ++)
 			{
 				if(ibanecountdownarray[j] == 2)
@@ -250,6 +251,9 @@ public class turncombat : MonoBehaviour
 						}
 					}
 
+					pcsheet.iinflictedbanescountdown[j] = 0;
+					pcsheet.oinflictedbanes[0, j] = null;
+					pcsheet.oinflictedbanes[1, j] = null;
 
 				}
 				if(ibanecountdownarray[j] == 1)

@@ -66,6 +66,7 @@ public class CombatTests
 		combatscene.frame();
 		Assert.Equal(5, Sheet(0).icurrentspeed);
 		Assert.Equal(1, turncombat.iturnphase);
+		Key(KeyCode.Space);
 		ClickButton();
 		ClickUnit(3);
 		Until(() => turncombat.owhosturn == U(2) && turncombat.iturnphase == 1);
@@ -120,17 +121,29 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C6_command_button_picks_power_and_booster_then_preview_and_commit()
+	public void C6_command_button_shapes_the_move_then_opens_the_action_phase_preview_and_commit()
 	{
-		Build();
+		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 2, 2 }, { 5, 5 }, { 3, 5 } });
+		combatscene.opower.iattackturnspecial = 2;	// shift move
+		combatscene.opower.imove = 3;
+		Assert.Equal(1, Sheet(0).icurrentspeed);	// blocked by X
 		ClickButton();
 		Assert.Same(combatscene.opower.gameObject, attackmodes.oattackpower);
 		Assert.Same(combatscene.obooster.gameObject, attackmodes.oattackbooster);
+		Assert.Equal(1, turncombat.iturnphase);
+		Assert.True(Squaremove.bisshifting);
+		ClickSq(2, 1);	// threatened by X: shifting keeps the speed
+		ClickSq(3, 1);
+		ClickSq(4, 1);
+		Key(KeyCode.Space);
+		Until(() => turncombat.iturnphase == 2);
+		Assert.Same(Sq(4, 1), Sm(0).startsquare);
+		ClickButton();
 		Assert.Equal(3, turncombat.iturnphase);
 		Assert.Equal(3, pcstate.icurrentstate);
 		Scene.Hover(U(3).transform.position + Vector3.up);
 		Assert.Equal("A: Strike + Focus -> X (10)", combatscene.otargetlabel.GetComponent<UILabel>().text);
-		Assert.Equal(6, Cs(5, 3).isquarestate);
+		Assert.Equal(6, Cs(2, 2).isquarestate);
 		ClickUnit(3);
 		Assert.True(Master.GetComponent<attackmodes>().battackunderway);
 		Assert.Equal(7, Sheet(3).ihitpoints);
@@ -140,19 +153,20 @@ public class CombatTests
 	[Fact]
 	public void C7_blast_hits_first_foe_then_others_lays_a_zone_and_passes_the_turn()
 	{
-		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 4, 2 }, { 5, 2 }, { 3, 5 } });
+		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 5, 2 }, { 5, 1 }, { 3, 5 } });	// X on the edge: the blast reaches the ring
 		attackpower p = combatscene.opower;
 		p.iattacktemplate = 0; p.iprimarydmg = 4; p.isecondarydmg = 2; p.ibane2 = 2; p.izone = 1;
 		GameObject zone = new GameObject("fire");
 		zone.AddComponent<zoneeffects>().izonestats = new[] { 0, 0, 0, 1, 0, 0, 1 };
 		Master.GetComponent<attackmodes>().oattackzones[1] = zone;
+		Key(KeyCode.Space);
 		ClickButton();
 		ClickUnit(3);
 		Assert.Equal(6, Sheet(3).ihitpoints);
 		Assert.Equal(8, Sheet(4).ihitpoints);
 		Assert.Equal(new[] { 2, 0, 0, 0, 0, 0 }, Sheet(4).ibanes);
-		Assert.Equal(1, Cs(3, 1).isquarezone);
-		Assert.Equal(9, Sheet(0).izonescount);
+		Assert.Equal(1, Cs(4, 1).isquarezone);
+		Assert.Equal(6, Sheet(0).izonescount);
 		Until(() => U(4).GetComponent<AudioSource>().lastplayed == Sheet(4).ahitcry, 200);
 		Assert.Equal(3, turncombat.iturnphase);
 		Until(() => turncombat.owhosturn == U(1));
@@ -164,13 +178,15 @@ public class CombatTests
 	{
 		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 2, 1 }, { 5, 5 }, { 3, 5 } });
 		combatscene.opower.iattacktemplate = 1;
-		combatscene.opower.iattackturnspecial = 4;
-		combatscene.obooster.iattackturnspecial = 1;
-		combatscene.obooster.imove = 2;
+		combatscene.opower.iattackturnspecial = 1;
+		combatscene.opower.imove = 2;
+		combatscene.obooster.iattackturnspecial = 4;
 		ClickButton();
 		Assert.Equal(1, turncombat.ispecialactionsprep);
 		Assert.Equal(0, Sheet(0).icurrentspeed);
-		Assert.Same(combatscene.obooster.gameObject, Master.GetComponent<guimaster>().olockedinpower);
+		Assert.Same(combatscene.opower.gameObject, Master.GetComponent<guimaster>().olockedinpower);
+		Key(KeyCode.Space);
+		ClickButton();
 		ClickUnit(3);
 		Until(() => turncombat.iturnphase == 5);
 		Assert.Same(Sq(3, 1), Sm(3).startsquare);
@@ -189,6 +205,8 @@ public class CombatTests
 		Key(KeyCode.Return);
 		Assert.Equal(3, Cs(1, 1).isquarestate);
 		Assert.Equal(1, Cs(2, 2).isquarestate);
+		ClickSq(2, 2);
+		Assert.Equal(1, Sm(0).pathlength);
 		Master.GetComponent<pcstate>().pcselected(U(1));
 		Assert.Same(U(1), pcstate.owhoisactive);
 		Assert.Equal(3, Cs(0, 3).isquarestate);
@@ -275,6 +293,15 @@ public class CombatTests
 		Assert.Equal(0, x.ibanes[0]);
 		Assert.Equal(0, Cs(2, 2).isquarezone);
 		Assert.Equal(0, a.izonescount);
+		Assert.Equal(0, a.iinflictedbanescountdown[0]);	// freed: a second one lasts two turn ends again
+		x.sufferbane(2);
+		a.inflictbane(bane2, U(3));
+		turncombat.owhosturn = U(0);
+		t.moveturn(6);
+		Assert.Equal(2, x.ibanes[0]);
+		turncombat.owhosturn = U(0);
+		t.moveturn(6);
+		Assert.Equal(0, x.ibanes[0]);
 	}
 
 	[Fact]
@@ -356,10 +383,13 @@ public class CombatTests
 		Assert.Same(Sq(3, 2), Sm(0).startsquare);
 		Assert.Same(U(0), Cs(3, 2).owhosonthis);
 		Assert.Null(Cs(1, 1).owhosonthis);
+		combatscene.frames(12);	// the teleport's cooldown
+		sa.specialaction(12, 8, false, U(4), null);	// Y in the corner: the ring squares are passed over
+		Assert.Same(Sq(5, 4), Sm(0).startsquare);
 	}
 
 	[Fact]
-	public void Speed_specials_read_the_power_at_the_button_and_escape_cancels_them()
+	public void Escape_in_the_move_phase_cancels_the_buttons_specials()
 	{
 		Build();
 		combatscene.opower.iattackturnspecial = 2;	// shift move
@@ -371,7 +401,7 @@ public class CombatTests
 		Assert.Equal(5, Sheet(0).icurrentspeed);
 		Assert.False(Squaremove.bisshifting);
 		Assert.Null(Master.GetComponent<guimaster>().olockedinpower);
-		Assert.Equal(2, turncombat.iturnphase);
+		Assert.Equal(1, turncombat.iturnphase);
 	}
 
 	[Fact]
