@@ -129,6 +129,7 @@ public class modAgent : MonoBehaviour
 
             particleClone = Instantiate(particle, hit.point, rot);
             agent.destination = hit.point;
+            bisconvoapproach = false;
         }
 
 

@@ -72,7 +72,15 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool pathPending { get { return false; } }
 		public Vector3 destination { set { target = value; haspath = true; } }
-		public float remainingDistance { get { return haspath ? Vector3.Distance(transform.position, target) : 0f; } }
+		// float rounding can leave a walk a hair outside its stop, where the step no longer moves it: that counts as there
+		public float remainingDistance
+		{
+			get
+			{
+				float d = haspath ? Vector3.Distance(transform.position, target) : 0f;
+				return Math.Abs(d - stoppingDistance) < 1e-4f ? stoppingDistance : d;
+			}
+		}
 		public Vector3 desiredVelocity
 		{
 			get { return haspath && remainingDistance > stoppingDistance ? (target - transform.position).normalized * speed : Vector3.zero; }

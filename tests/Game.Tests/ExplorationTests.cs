@@ -87,12 +87,13 @@ public class ExplorationTests
 	{
 		Build();
 		Host.Frame();
-		Vector3 spot = new Vector3(8, 0, -2);
+		Vector3 spot = new Vector3(14, 0, -8);	// Bo's walk ends a float's hair outside its stop
 		Scene.Click(spot);
 		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Marker"));
 		Host.Frames(300);
 		Assert.True(Flat(pcs[0], spot) < 0.01f);
 		for (int i = 1; i < 3; i++) Assert.InRange(Flat(pcs[i], spot), 2f, 7.01f);
+		Assert.All(pcs, pc => Assert.Equal(0f, pc.GetComponent<Animator>().GetFloat("Speed")));
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Marker"));
 	}
 
@@ -210,6 +211,19 @@ public class ExplorationTests
 		Assert.True(buttons[0].activeSelf);
 		Assert.False(buttons[2].activeSelf);
 		Assert.Null(pcs[2].GetComponent<walkingpc>().opcselectbutton);
+	}
+
+	[Fact]
+	public void Ground_click_before_arriving_ends_the_npc_approach()
+	{
+		Build();
+		Host.Frame();
+		Scene.Click(npc.transform.position);
+		Host.Frames(5);
+		Scene.Click(new Vector3(-8, 0, 0));
+		Host.Frames(300);
+		Assert.True(Flat(pcs[0], new Vector3(-8, 0, 0)) < 0.01f);
+		Assert.False(statemachinedialogue.bisindialogue);
 	}
 
 	[Fact]
