@@ -43,7 +43,8 @@ public class statemachinedialogue : MonoBehaviour
 	private Dictionary<string, string> dialoguelines;
 	private walkmaster walkscript;
 	private PlayMakerFSM npcfsm;
-	private string snodestate;
+	// each NPC's last node in this conversation, where its FSM takes up again
+	private Dictionary<PlayMakerFSM, string> snodestates = new Dictionary<PlayMakerFSM, string>();
 
 	void Start () 
 	{
@@ -62,16 +63,24 @@ public class statemachinedialogue : MonoBehaviour
 		ohubnpc = onpc;
 		ocurrentpc = walkmaster.oactivepc;
 		setportraitdefault(false);
+		snodestates.Clear();
 		enternpc(onpc);
 	}
 
-	// onpc talks now: its FSM is entered at its start state.
+	// onpc talks now: its FSM is entered at its last node, or at its start state.
 	void enternpc (GameObject onpc)
 	{
 		ocurrentnpc = onpc;
 		setportraitdefault(true);
 		npcfsm = onpc.GetComponent<PlayMakerFSM>();
-		npcfsm.Fsm.Start();
+		if(snodestates.ContainsKey(npcfsm))
+		{
+			npcfsm.Fsm.SetState(snodestates[npcfsm]);
+		}
+		else
+		{
+			npcfsm.Fsm.Start();
+		}
 	}
 
 	/// <summary>
@@ -96,7 +105,7 @@ public class statemachinedialogue : MonoBehaviour
 		}
 		if(onpc == ocurrentnpc)
 		{
-			npcfsm.Fsm.SetState(snodestate);
+			npcfsm.Fsm.SetState(snodestates[npcfsm]);
 		}
 		else
 		{
@@ -110,7 +119,7 @@ public class statemachinedialogue : MonoBehaviour
 		ireplycount = 0;
 		ireply = -1;
 		bispreview = true;
-		snodestate = npcfsm.Fsm.ActiveStateName;
+		snodestates[npcfsm] = npcfsm.Fsm.ActiveStateName;
 	}
 
 	public void newreply () 

@@ -268,6 +268,29 @@ public class DialogueTests
 	}
 
 	[Fact]
+	public void Intrigue_npcs_take_up_their_last_node_and_a_new_conversation_starts_afresh()
+	{
+		Build();
+		GameObject hub = Npc("Count", 1, None, R(new PCLeaveHub { npcint = 2 }, Line(7)), R(Line("three")));
+		Fsm(hub).AddState("node2", new NewNode());	// the second node shows only the last reply
+		Fsm(hub).AddTransition("node2", "FINISHED", "r1");
+		Fsm(hub).AddTransition("r0", "chosen", "node2");
+		Npc("Duke", 2, None, R(new PCReturnToHub(), Line(1)));
+		Go(hub);
+		Pick(0);
+		Assert.Equal("Farewell.", Shown());
+		walk.selectpc(pc1);
+		Host.Frames(2);
+		Assert.Equal("Hello.", Shown());
+		Pick(0);
+		walk.selectpc(pc1);
+		Host.Frames(2);
+		Assert.Equal("Farewell.", Shown());
+		Go(hub);
+		Assert.Equal("Go on.|Farewell.", Shown());
+	}
+
+	[Fact]
 	public void D8_portraits_view_and_switching_speakers()
 	{
 		Build();
