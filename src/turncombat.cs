@@ -195,11 +195,12 @@ public class turncombat : MonoBehaviour
 		{
 			print("<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<NEW TURN PHASE: " + iturnphase + " FOR: " + owhosturn);
 
-			// End-of-turn cleanup resets movement speed to 5 and turns shifting off.
+			// End-of-turn cleanup resets movement speed to 5, turns shifting off and frees a locked-in power.
 			ispecialactionsprep = 0;
 			ispecialactions = 0;
 			Squaremove.imovespeed = 5;
 			Squaremove.bisshifting = false;
+			guiscript.olockedinpower = null;
 
 			pcsheet = owhosturn.GetComponent<charactersheet>();
 

@@ -192,6 +192,10 @@ public class CombatTests
 		Assert.Same(Sq(3, 1), Sm(3).startsquare);
 		Assert.Equal(2, Sheet(0).icurrentspeed);
 		Assert.Equal(1, pcstate.icurrentstate);
+		ClickSq(1, 2);
+		Key(KeyCode.Space);
+		Until(() => turncombat.owhosturn == U(1) && turncombat.iturnphase == 1);
+		Assert.Null(Master.GetComponent<guimaster>().olockedinpower);
 	}
 
 	[Fact]
