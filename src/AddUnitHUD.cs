@@ -25,7 +25,7 @@ public class AddUnitHUD : MonoBehaviour
 			{
 				GameObject cam_obj = cam.gameObject;
 
-				UIAnchor an = cam_obj.GetComponent<UIAnchor>();
+				UIAnchor an = cam_obj.GetComponentInChildren<UIAnchor>();
 				// The HUD goes under the camera's UIAnchor when one exists.
 				if (an != null) cam_obj = an.gameObject;
 

@@ -49,15 +49,15 @@ public class CreateCSV : MonoBehaviour
 		sw.Write ("\n");
 		
 		foreach (KeyValuePair<string, string[]> kv in full) {
-			sw.Write ("\"" + kv.Key + "\"");
+			sw.Write ("\"" + kv.Key.Replace ("\"", "\"\"") + "\"");
 			
 			for (int i = 0; i < assets.Length; ++i) {
 				string val = kv.Value [i];
 				// A missing or empty translation falls back to the key itself.
 				if (string.IsNullOrEmpty (val))
 					val = kv.Key;
-				// Newlines are escaped so that each key stays on one CSV line.
-				sw.Write (",\"" + val.Replace ("\n", "\\n") + "\"");
+				// Newlines are escaped so that each key stays on one CSV line, and quotes are doubled.
+				sw.Write (",\"" + val.Replace ("\n", "\\n").Replace ("\"", "\"\"") + "\"");
 			}
 			
 			sw.Write ("\n");

@@ -101,8 +101,8 @@ public class NGUIMerchantController : MonoBehaviour
             {
                 // Mouse button 1 is the right button. The click only counts when the ray's first
                 // hit is named like this object, so any other object with the same name also opens
-                // this stock.
-                if (Input.GetMouseButtonDown(1))
+                // this stock. It is ignored until the delayed Start has found the merchant.
+                if (Input.GetMouseButtonDown(1) && merchant)
                 {
                     if(hit.transform.name == gameObject.name)
                     {

@@ -209,7 +209,8 @@ public class Squaremove : MonoBehaviour {
 		{
 			bshouldbevalid=false;
 		}
-		if(bshouldbevalid)
+		// An origin that is not a neighbour of this unit's square gives no slot, and nothing moves.
+		if(bshouldbevalid&&ogoto)
 		{
 			odestination=ogoto;
 			i = 1;
@@ -448,15 +449,15 @@ public class Squaremove : MonoBehaviour {
 			{
 				imoo=i+1;
 			}
-			if(imoo+1<pathlength&&waypointarray!=null)
+			if(imoo<pathlength&&waypointarray!=null)
 			{
 				oprevioussqaure=waypointarray[imoo];
 			}
-			if(imoo+2<pathlength&&waypointarray!=null)
+			if(imoo+1<pathlength&&waypointarray!=null)
 			{
 				oprev2ssquare=waypointarray[imoo+1];
 			}
-			if(imoo+3<pathlength&&waypointarray!=null)
+			if(imoo+2<pathlength&&waypointarray!=null)
 			{
 				ocurrentsquare=waypointarray[imoo+2];
 			}

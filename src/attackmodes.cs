@@ -430,8 +430,7 @@ public class attackmodes : MonoBehaviour
 			oprojectile = Instantiate(routinescript.oparticleprojectile, actorscript.oparticletarget.transform.position, qrotation) as GameObject;
 		}
 
-		// Tweak 2 is added twice here.
-		yield return new WaitForSeconds(0.5f + routinescript.ftimingtweaks[2] + routinescript.ftimingtweaks[2]);
+		yield return new WaitForSeconds(0.5f + routinescript.ftimingtweaks[2]);
 		//burst effect on impact unless none
 		if (routinescript.oparticleblast != null)
 		{
@@ -618,9 +617,10 @@ public class attackmodes : MonoBehaviour
 			squarescript.ozoneparticle = Instantiate(zonescript.ozoneparticle, osquare.transform.position, Quaternion.identity) as GameObject;
 		}
 		// Only the first square gets the single particle and the sound. It replaces the per-square
-		// particle made just above, which stays in the scene without a reference.
+		// particle made just above, which is destroyed first.
 		if (zonescript.ozonesingleparticle != null && isquarecount == 0)
 		{
+			Destroy(squarescript.ozoneparticle);
 			squarescript.ozoneparticle = Instantiate(zonescript.ozonesingleparticle, osquare.transform.position, Quaternion.identity) as GameObject;
 			squarescript.ozonesound = Instantiate(zonescript.ozonesound, osquare.transform.position, Quaternion.identity) as GameObject;
 		}

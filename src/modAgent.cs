@@ -147,6 +147,10 @@ public class modAgent : MonoBehaviour
         // Zero stopping distance so the agent ends exactly on the target.
         agent.stoppingDistance = 0f;
         agent.destination = tdestination.position;
+        if (particleClone != null)
+        {
+            Destroy(particleClone);
+        }
         particleClone = Instantiate(particle, tdestination.position, Quaternion.identity);
        
     }

@@ -306,7 +306,8 @@ public class turncombat : MonoBehaviour
 			//RE-SET THE TURN LOOP
 			iturnphase = 0;
 			// Moves to the next of 6 slots in pclistarray, wrapping to 0, and skips characters
-			// marked dead.
+			// marked dead. When all 6 are dead the search stops after one round, and the turn
+			// stays where it was.
 			i++;
 			if(i >= 6)
 			{
@@ -314,8 +315,9 @@ public class turncombat : MonoBehaviour
 			}
 
 			bool bdonotchecknull = false;
+			int ichecked = 0;
 
-			while(bdonotchecknull == false)
+			while(bdonotchecknull == false && ichecked++ < 6)
 			{
 				charactersheet planettop = pclistarray[i].GetComponent<charactersheet>();
 				if(planettop.bisdead == true)

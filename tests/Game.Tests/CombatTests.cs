@@ -255,7 +255,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void Turn_order_skips_the_dead_and_wraps_at_six()
+	public void Turn_order_skips_the_dead_wraps_at_six_and_ends_when_all_are_dead()
 	{
 		Build();
 		Sheet(4).bisdead = true;
@@ -265,6 +265,9 @@ public class CombatTests
 		t.moveturn(6);
 		Assert.Same(U(0), turncombat.owhosturn);
 		Assert.Equal(0, turncombat.iturnphase);
+		for (int u = 0; u < 6; u++) Sheet(u).bisdead = true;
+		Assert.True(System.Threading.Tasks.Task.Run(() => t.moveturn(6)).Wait(5000));	// all dead: the search ends
+		Assert.Same(U(0), turncombat.owhosturn);
 	}
 
 	[Fact]
@@ -323,6 +326,8 @@ public class CombatTests
 		Cs(2, 2).isquarestate = 2;
 		Cs(2, 4).isquarestate = 7;
 		x.pcforcedmove(1, 1, Sq(4, 3));	// all three blocked: no move
+		Assert.Equal(0, x.go);
+		x.pcforcedmove(1, 1, Sq(0, 0));	// from a square that is no neighbour: no move
 		Assert.Equal(0, x.go);
 		combatscene.frames(30);
 		Assert.Same(Sq(3, 3), x.startsquare);

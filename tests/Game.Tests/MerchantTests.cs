@@ -211,10 +211,11 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void Rules_CSV_falls_back_to_the_key_and_escapes_newlines()
+	public void Rules_CSV_falls_back_to_the_key_and_escapes_newlines_and_quotes()
 	{
-		string csv = Csv("English", "Hi = Hello\nMulti = one\\ntwo", "French", "Hi =");
+		string csv = Csv("English", "Hi = Hello\nMulti = one\\ntwo", "French", "Hi =\nSay \"hi\" = Dis \"salut\"");
 		Assert.Contains("\"Hi\",\"Hello\",\"Hi\"\n", csv);
 		Assert.Contains("\"Multi\",\"one\\ntwo\",\"Multi\"\n", csv);
+		Assert.Contains("\"Say \"\"hi\"\"\",\"Say \"\"hi\"\"\",\"Dis \"\"salut\"\"\"\n", csv);
 	}
 }
