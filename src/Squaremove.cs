@@ -228,6 +228,12 @@ public class Squaremove : MonoBehaviour {
 			// turn is up and in move state 1.
 			go=1;
 		}
+		else
+		{
+			// Nothing moves, so the extra moves are done now, as an arrival marks them, and the
+			// attack that waits for the push ends.
+			omaster.GetComponent<attackmodes>().bextramovesdone=true;
+		}
 		
 	}
 	

@@ -331,6 +331,14 @@ public class CombatTests
 		Assert.Equal(0, x.go);
 		combatscene.frames(30);
 		Assert.Same(Sq(3, 3), x.startsquare);
+		Build(new[,] { { 4, 2 }, { 0, 3 }, { 0, 5 }, { 5, 2 }, { 5, 5 }, { 3, 5 } });
+		combatscene.opower.iattacktemplate = 1;
+		combatscene.obooster.iattackturnspecial = 4;	// a push of a foe on the board's edge: the attack still ends
+		Key(KeyCode.Space);
+		ClickButton();
+		ClickUnit(3);
+		Until(() => turncombat.owhosturn == U(1));
+		Assert.Same(Sq(5, 2), Sm(3).startsquare);
 	}
 
 	[Fact]
