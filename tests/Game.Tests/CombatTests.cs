@@ -1,4 +1,4 @@
-// Combat jobs C1-C10 on the combat scene the example builds (combatscene), then the rules they rest on.
+// Combat jobs on the combat scene the example builds (combatscene), then the rules they rest on.
 using System;
 using UnityEngine;
 using Xunit;
@@ -39,7 +39,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C1_board_finds_neighbours_and_registers_squares_and_walls()
+	public void board_finds_neighbours_and_registers_squares_and_walls()
 	{
 		Build();
 		GameObject[] adj = Cs(1, 1).adjacentsquares;
@@ -55,7 +55,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C2_turn_resets_speed_runs_banes_and_passes_to_the_next_living_unit()
+	public void turn_resets_speed_runs_banes_and_passes_to_the_next_living_unit()
 	{
 		Scene.Reset();
 		combatscene.build();
@@ -74,7 +74,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C3_square_states_show_moves_threats_and_clear_old_paths()
+	public void square_states_show_moves_threats_and_clear_old_paths()
 	{
 		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 3, 1 }, { 5, 5 }, { 3, 5 } });
 		Assert.Equal(3, Cs(1, 1).isquarestate);
@@ -93,7 +93,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C4_a_unit_beside_a_foe_moves_one_square()
+	public void a_unit_beside_a_foe_moves_one_square()
 	{
 		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 2, 2 }, { 5, 5 }, { 3, 5 } });
 		Assert.True(Sm(0).bisblocked);
@@ -104,7 +104,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C5_clicked_path_is_walked_and_the_unit_arrives_on_its_new_square()
+	public void clicked_path_is_walked_and_the_unit_arrives_on_its_new_square()
 	{
 		Build();
 		ClickSq(2, 1);
@@ -121,7 +121,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C6_command_button_shapes_the_move_then_opens_the_action_phase_preview_and_commit()
+	public void command_button_shapes_the_move_then_opens_the_action_phase_preview_and_commit()
 	{
 		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 2, 2 }, { 5, 5 }, { 3, 5 } });
 		combatscene.opower.iattackturnspecial = 2;	// shift move
@@ -151,7 +151,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C7_blast_hits_first_foe_then_others_lays_a_zone_and_passes_the_turn()
+	public void blast_hits_first_foe_then_others_lays_a_zone_and_passes_the_turn()
 	{
 		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 5, 2 }, { 5, 1 }, { 3, 5 } });	// X on the edge: the blast reaches the ring
 		attackpower p = combatscene.opower;
@@ -174,7 +174,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C8_push_then_move_after_attack()
+	public void push_then_move_after_attack()
 	{
 		Build(new[,] { { 1, 1 }, { 0, 3 }, { 0, 5 }, { 2, 1 }, { 5, 5 }, { 3, 5 } });
 		combatscene.opower.iattacktemplate = 1;
@@ -199,7 +199,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C9_out_of_combat_return_frees_the_unit_and_a_selection_follows()
+	public void out_of_combat_return_frees_the_unit_and_a_selection_follows()
 	{
 		Scene.Reset();
 		combatscene.build();
@@ -218,7 +218,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void C10_unit_hud_is_built_under_the_ui_camera_and_handed_to_the_sheet()
+	public void unit_hud_is_built_under_the_ui_camera_and_handed_to_the_sheet()
 	{
 		Build();
 		combatscene.frame();

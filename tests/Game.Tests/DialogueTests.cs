@@ -1,4 +1,4 @@
-// Dialogue jobs D1-D8: the PlayMaker dialogue actions on an NPC's FSM built in code, with statemachinedialogue
+// Dialogue jobs: the PlayMaker dialogue actions on an NPC's FSM built in code, with statemachinedialogue
 // on the controller, started by convogo and driven by clicks on the reply lines; then the rules the checks rest on.
 using System.Collections.Generic;
 using HutongGames.PlayMaker;
@@ -141,7 +141,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D1_node_builds_reply_lines_from_the_dialogue_file()
+	public void node_builds_reply_lines_from_the_dialogue_file()
 	{
 		Build();
 		GameObject icon = Host.Prefab(new GameObject("faction"));
@@ -158,7 +158,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D2_checks_grey_out_or_remove_replies()
+	public void checks_grey_out_or_remove_replies()
 	{
 		Build();
 		GameObject npc = Npc("Guard", 0, None, R(Check("trusted", true), Line(1)), R(Check("gold", true, 10), Line(2)),
@@ -171,7 +171,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D3_clicked_reply_runs_its_state_and_follows_reply_chosen()
+	public void clicked_reply_runs_its_state_and_follows_reply_chosen()
 	{
 		Build();
 		GameObject npc = Npc("Guard", 0, None, R(Line(1, true)), R(Check("gold", true, 10), Line(2)), R(Line("three")));
@@ -188,7 +188,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D4_knacks_pick_by_type_and_tag_and_swap_the_line()
+	public void knacks_pick_by_type_and_tag_and_swap_the_line()
 	{
 		Build();
 		dialoguevalues v = pc1.GetComponent<dialoguevalues>();
@@ -207,7 +207,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D5_creed_reply_names_the_creed_and_makes_it_current()
+	public void creed_reply_names_the_creed_and_makes_it_current()
 	{
 		Build();
 		dialoguevalues v = pc1.GetComponent<dialoguevalues>();
@@ -221,7 +221,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D6_sequence_shows_its_stage_and_keeps_the_end_reply()
+	public void sequence_shows_its_stage_and_keeps_the_end_reply()
 	{
 		Build();
 		GameObject npc = Npc("Guard", 0, None,
@@ -237,7 +237,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D7_intrigue_hub_slots_nodes_and_victory()
+	public void intrigue_hub_slots_nodes_and_victory()
 	{
 		Build();
 		pc1.GetComponent<dialoguevalues>().techniquescripts[0] = Tech("Law", "Critical");
@@ -291,7 +291,7 @@ public class DialogueTests
 	}
 
 	[Fact]
-	public void D8_portraits_view_and_switching_speakers()
+	public void portraits_view_and_switching_speakers()
 	{
 		Build();
 		GameObject spot = Scene.Obj("balcony", new Vector3(7, 0, 3));

@@ -1,4 +1,4 @@
-// Exploration jobs E1-E6 (party, walk, talk, camera, barks, tooltips) and the branches they rest on.
+// Exploration jobs (party, walk, talk, camera, barks, tooltips) and the branches they rest on.
 using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
@@ -67,7 +67,7 @@ public class ExplorationTests
 	static float Flat(GameObject a, Vector3 b) { return Vector3.Distance(a.transform.position, b); }
 
 	[Fact]
-	public void E1_name_buttons_and_pc_clicks_select_the_pc()
+	public void name_buttons_and_pc_clicks_select_the_pc()
 	{
 		Build();
 		ctl.AddComponent<selectpc>().ocontrol = ctl;
@@ -83,7 +83,7 @@ public class ExplorationTests
 	}
 
 	[Fact]
-	public void E2_terrain_click_walks_the_pc_with_a_marker_and_the_others_follow()
+	public void terrain_click_walks_the_pc_with_a_marker_and_the_others_follow()
 	{
 		Build();
 		Host.Frame();
@@ -98,7 +98,7 @@ public class ExplorationTests
 	}
 
 	[Fact]
-	public void E3_npc_click_walks_to_pcposition_and_starts_the_talk_on_arrival()
+	public void npc_click_walks_to_pcposition_and_starts_the_talk_on_arrival()
 	{
 		Build();
 		Host.Frame();
@@ -117,7 +117,7 @@ public class ExplorationTests
 	}
 
 	[Fact]
-	public void E4_camera_scrolls_at_the_edges_unless_fixed_and_eases_to_the_focus()
+	public void camera_scrolls_at_the_edges_unless_fixed_and_eases_to_the_focus()
 	{
 		Build();
 		Camera.main.gameObject.AddComponent<movecamera>();
@@ -137,7 +137,7 @@ public class ExplorationTests
 	}
 
 	[Fact]
-	public void E5_bark_trigger_barks_once_per_entry_then_again_after_30s()
+	public void bark_trigger_barks_once_per_entry_then_again_after_30s()
 	{
 		Build();
 		GameObject group = Scene.Obj("guards", new Vector3(-8, 0, 6));
@@ -161,7 +161,7 @@ public class ExplorationTests
 	}
 
 	[Fact]
-	public void E6_huds_carry_name_and_picture_and_hover_shows_then_hides_the_balloon()
+	public void huds_carry_name_and_picture_and_hover_shows_then_hides_the_balloon()
 	{
 		Build();
 		GameObject hud = Host.Prefab(Scene.Obj("hud", Vector3.zero));

@@ -1,4 +1,4 @@
-// Merchant jobs M1-M7 (stock, open, tabs, AddItem) and the NGUI example scripts (EquipItems, ChatParticipant, CreateCSV), then their rules.
+// Merchant jobs (stock, open, tabs, AddItem) and the NGUI example scripts (EquipItems, ChatParticipant, CreateCSV), then their rules.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -59,7 +59,7 @@ public class MerchantTests
 	static bool Shown(Component c) { foreach (Transform t in c.transform) if (!t.gameObject.activeSelf) return false; return true; }
 
 	[Fact]
-	public void M1_stock_fills_the_tabs_with_copies_after_the_wait()
+	public void stock_fills_the_tabs_with_copies_after_the_wait()
 	{
 		NGUIMerchantController c = Shop(3, 0, 1, 2, 3);
 		Host.Frames(10);
@@ -75,7 +75,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M2_right_click_on_the_trader_opens_weapons_and_the_inventory()
+	public void right_click_on_the_trader_opens_weapons_and_the_inventory()
 	{
 		NGUIMerchantController c = Shop(3, 0, 3);
 		NGUIMerchant m = Open(c);
@@ -88,7 +88,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M3_tabs_switch_and_close_or_escape_hide_the_window()
+	public void tabs_switch_and_close_or_escape_hide_the_window()
 	{
 		NGUIMerchant m = Open(Shop(3, 0, 1, 2));
 		m.gameObject.SendMessage("Armor");
@@ -108,7 +108,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M4_add_item_takes_the_first_free_place_and_no_second_consumable()
+	public void add_item_takes_the_first_free_place_and_no_second_consumable()
 	{
 		NGUIMerchantController c = Shop(3, 0, 2);
 		NGUIMerchant m = Open(c);
@@ -126,7 +126,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M5_equip_items_equips_by_id_then_removes_itself()
+	public void equip_items_equips_by_id_then_removes_itself()
 	{
 		Scene.Reset();
 		InvDatabase db = Scene.Obj("db", Vector3.zero).AddComponent<InvDatabase>();
@@ -147,7 +147,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M6_chat_participant_follows_and_registers()
+	public void chat_participant_follows_and_registers()
 	{
 		Scene.Reset();
 		GameObject root = Scene.Obj("hud", Vector3.zero);
@@ -191,7 +191,7 @@ public class MerchantTests
 	}
 
 	[Fact]
-	public void M7_create_CSV_merges_the_languages_by_key()
+	public void create_CSV_merges_the_languages_by_key()
 	{
 		Assert.Equal("KEY,English,French\n\"Hi\",\"Hello\",\"Bonjour\"\n\"Bye\",\"Goodbye\",\"Au revoir\"\n",
 			Csv("English", "Hi = Hello\nBye = Goodbye", "French", "// greetings\nBye = Au revoir\nHi = Bonjour"));
