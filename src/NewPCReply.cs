@@ -17,7 +17,7 @@ public class NewPCReply : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// Reply setup happens only while previewing. On re-entry after the player clicks, newreply
 		// is skipped.
 		if(diagscript.bispreview){

@@ -19,7 +19,7 @@ public class PCCreed : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// creedint is passed on with no bounds test here, so it must be a valid index into the
 		// PC's creed array.
 		diagscript.newcreed(creedint.Value);

@@ -20,7 +20,7 @@ public class PCDefeat : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		diagscript.intriguedefeat ();
 		Finish();
 		

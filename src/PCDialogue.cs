@@ -23,7 +23,7 @@ public class PCDialogue : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// The int key becomes its decimal string, so index 12 looks up key "12". That is the same
 		// entry PCDialogue_stringkey reaches with "12".
 		diagscript.pcdialogue(idialogueindex.Value.ToString(),bdialogueimpact.Value);

@@ -34,7 +34,7 @@ public class PCDialogueChecks : FsmStateAction {
 		// next line throws.
 		convoscript = this.Owner.GetComponent ("convodeets") as convodeets;
 
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 
 		// Checks run only while previewing. After WaitForReply clears bispreview, re-entry does
 		// not call dialoguecheck again.

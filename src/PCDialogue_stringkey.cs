@@ -23,7 +23,7 @@ public class PCDialogue_stringkey : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// The key is passed exactly as typed, with no trimming or test. This reaches the same
 		// pcdialogue call as the int variant.
 		diagscript.pcdialogue(sdialogueindex.Value,bdialogueimpact.Value);

@@ -21,7 +21,7 @@ public class PCIcon : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// oicon.Value goes through even when the field is unset. Placing this after the dialogue
 		// action depends only on its position in the state.
 		diagscript.pcicon(oicon.Value);

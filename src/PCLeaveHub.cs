@@ -21,7 +21,7 @@ public class PCLeaveHub : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// No occupancy test is made here. pcleavehub gets the slot as entered, on every entry,
 		// previewing or not.
 		diagscript.pcleavehub(npcint.Value);

@@ -25,7 +25,7 @@ public class PCReplyEnd : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 
 		// One state serves both passes. While previewing it chains to the next setup; once
 		// WaitForReply clears bispreview it fires the click transition.

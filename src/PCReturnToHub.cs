@@ -18,7 +18,7 @@ public class PCReturnToHub : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// Takes no arguments and runs on every entry, previewing or not.
 		diagscript.pcenterhub();
 		Finish();

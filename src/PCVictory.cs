@@ -17,7 +17,7 @@ public class PCVictory : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// No bispreview test, so intriguevictory runs whenever this state is entered.
 		diagscript.intriguevictory ();
 		Finish();

@@ -51,7 +51,7 @@ public class PCknackcheck : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// Argument order must match pcknackandcheck: type, preferred tag, second target, null
 		// flag, invert flag, must-have flag, excluded tag. Three of these are strings, so a swap
 		// still compiles.

@@ -33,7 +33,7 @@ public class PCtagalttext : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// Order is tags, key, impact, sequence. Both leading values are strings, so swapping them
 		// compiles and sends the tags as the dialogue key.
 		diagscript.pctagalttext(stags.Value, sdialogueindex.Value,bdialogueimpact.Value,isequence.Value);

@@ -24,7 +24,7 @@ public class Portraitchange : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 
 		// An unset texture field gives null, which restores the default. Any assigned texture
 		// replaces the portrait on the side chosen by bisnpc.

@@ -30,7 +30,7 @@ public class SequenceOfReplies : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		
 		// Nothing here tests or advances the stage. The values go straight to sequence on every
 		// entry, previewing or not. Stage 0 is the first, so a three-reply sequence uses 0, 1 and

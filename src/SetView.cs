@@ -22,7 +22,7 @@ public class SetView : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 
 			// olocation must hold a GameObject, because its transform is read with no null test.
 			// The Transform itself is passed, not a copy of its position.

@@ -23,7 +23,7 @@ public class SwitchNPC : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// The GameObject is passed as is. The non-intrigue restriction in the tooltip is not
 		// enforced here.
 		diagscript.switchnpc(onewnpc.Value);

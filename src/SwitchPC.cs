@@ -23,7 +23,7 @@ public class SwitchPC : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// No party test or greying is done here. switchpc receives the GameObject unchecked, on
 		// every entry, previewing or not.
 		diagscript.switchpc(onewpc.Value);

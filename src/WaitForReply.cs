@@ -17,7 +17,7 @@ public class WaitForReply : FsmStateAction {
 	public override void OnEnter()
 	{
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// Clearing bispreview makes later entries skip gated setup and checks, and makes
 		// PCReplyEnd send its click event.
 		diagscript.bispreview = false;

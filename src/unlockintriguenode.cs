@@ -30,7 +30,7 @@ public class unlockintriguenode : FsmStateAction {
 		
 		
 		convoscript = Owner.GetComponent ("convodeets") as convodeets;
-		diagscript = (statemachinedialogue)convoscript.masterscript;
+		diagscript = convoscript.masterscript;
 		// Runs on every entry, preview included. Ordering before the knack action is kept only by
 		// position in the state.
 		diagscript.unlockintriguenode (iintriguenode.Value,bunlock.Value);
