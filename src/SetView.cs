@@ -26,8 +26,7 @@ public class SetView : FsmStateAction {
 
 			// olocation must hold a GameObject, because its transform is read with no null test.
 			// The Transform itself is passed, not a copy of its position.
-			Transform tpos = olocation.Value.transform;
-			diagscript.setview(tpos);
+			diagscript.setview(olocation.Value.transform);
 
 
 		Finish();
