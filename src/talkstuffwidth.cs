@@ -6,12 +6,10 @@ public class talkstuffwidth : MonoBehaviour
 	void Start () 
 	{
 		UIWidget thiswidget = GetComponent<UIWidget>();
-		int iwidth = Screen.width;
 		// Sizes the widget to the screen width over 1.65, scaled by the NGUI pixel adjustment. For
 		// example, 1650 pixels gives 1000 before the adjustment.
-		double dwidth = iwidth / 1.65;
-		float texadjustfloat = UIRoot.GetPixelSizeAdjustment(gameObject);
-		dwidth = dwidth * texadjustfloat;
+		double dwidth = Screen.width / 1.65;
+		dwidth = dwidth * UIRoot.GetPixelSizeAdjustment(gameObject);
 
 
 		// Convert.ToInt32 rounds to the nearest integer rather than truncating.
