@@ -36,10 +36,10 @@ public class AddUnitHUD : MonoBehaviour
 				t.localRotation = Quaternion.identity;
 				t.localScale = Vector3.one;
 
-				UnitHUD uh = child.GetComponent<UnitHUD>();
-				if (uh != null)
+				UnitHUD hud = child.GetComponent<UnitHUD>();
+				if (hud != null)
 				{
-					uh.target = transform;
+					hud.target = transform;
 				}           
 			}
 			else Debug.LogWarning("No camera found for layer " + LayerMask.LayerToName(prefab.layer), gameObject);

@@ -36,8 +36,8 @@ public class adddialoguehud : MonoBehaviour
 				t.localScale = Vector3.one;
 
 				// Position the billboard to be right above the target
-				UnitHUD bb = child.GetComponent<UnitHUD>();
-				if (bb != null) bb.target = transform;
+				UnitHUD hud = child.GetComponent<UnitHUD>();
+				if (hud != null) hud.target = transform;
 			}
 			else 
 			{
