@@ -15,25 +15,25 @@ public class dialoguehud : MonoBehaviour {
 		hudscript=omyhud.GetComponent<objecttooltip>();
 		
 		string myname=string.Empty;
-		Texture moo;
+		Texture tpicture;
 		
 		if (this.gameObject.tag=="PC"){
 			dialoguevalues cvals=this.gameObject.GetComponent<dialoguevalues>();
 			myname=cvals.sfullname;
-			moo=cvals.txbase;
+			tpicture=cvals.txbase;
 		}else if (this.gameObject.tag=="NPC"){
 			convodeets divvies=this.gameObject.GetComponent<convodeets>();
 			// NPC tooltip reads as object name, colon, then short description.
 			myname=this.gameObject.name+": "+divvies.sdescript;
-			moo=divvies.txbase;
+			tpicture=divvies.txbase;
 		}else{
 			worldobject wobvalues=this.gameObject.GetComponent<worldobject>();
 			myname=wobvalues.sdescript;
-			moo=wobvalues.ttexture;
+			tpicture=wobvalues.ttexture;
 		}
 		objecttooltip dashud=ohud.GetComponent<objecttooltip>();
 		dashud.sdefaltdescription=myname;
-		dashud.tdefaulttexture=moo;
+		dashud.tdefaulttexture=tpicture;
 	}
 	
 	/// <summary>
