@@ -14,12 +14,12 @@ public class barkscript : MonoBehaviour
 	if (!bbarkonceperentry||bdidntbarkyet)
 		{	
 		// Needs a barkmaster on the parent object, or the bark call fails.
-		barkmaster ocheckblood = transform.parent.GetComponent<barkmaster>();
+		barkmaster obarkmaster = transform.parent.GetComponent<barkmaster>();
 		// The flag is cleared before the bark, so a failing bark still starts the cooldown.
 		bdidntbarkyet=false;
 		StartCoroutine(barkwait());
 		print("BARKING NOW TRIGGERED BY: "+other.name);
-		ocheckblood.bark(ibarks,other.transform);
+		obarkmaster.bark(ibarks,other.transform);
 	}
 
 	}
