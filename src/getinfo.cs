@@ -14,19 +14,19 @@ public class getinfo : MonoBehaviour
 	/// Values other than 1 to 3 return whatever sstring held from the previous call, or null if it
 	/// was never set.
 	/// </summary>
-	public string MyFunc(int buttonvalue, string barry)
+	public string MyFunc(int buttonvalue, string ssuffix)
 	{
 		if(buttonvalue == 1)
 		{
-			sstring = "one" + barry;
+			sstring = "one" + ssuffix;
 		}
 		if(buttonvalue == 2)
 		{
-			sstring = "two" + barry;
+			sstring = "two" + ssuffix;
 		}
 		if(buttonvalue == 3)
 		{
-			sstring = "three" + barry;
+			sstring = "three" + ssuffix;
 		}
 		return(sstring);
 	}

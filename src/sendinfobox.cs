@@ -7,7 +7,7 @@ public class sendinfobox : MonoBehaviour
 
 	public GameObject otarget;
 
-	string moo;
+	string sinfo;
 
 	/// <summary>
 	/// otarget must carry a getinfo component.
@@ -15,7 +15,7 @@ public class sendinfobox : MonoBehaviour
 	void OnClick()
 	{
 		getinfo thisinfo = otarget.GetComponent<getinfo>();
-		moo = thisinfo.MyFunc(buttonvalue, barry);
-		print(moo);
+		sinfo = thisinfo.MyFunc(buttonvalue, barry);
+		print(sinfo);
 	}	
 }
