@@ -312,20 +312,19 @@ public class specialcombatactions : MonoBehaviour
 		// only.
 		if (iswitch == 12) //bane removal function of holy light
 		{
-			attackmodes bbb = gameObject.GetComponent<attackmodes>();
+			attackmodes attackscript = gameObject.GetComponent<attackmodes>();
 
 			
 			
-			int[] iii = new int[6];
-			iii = statsscript.ibanes;
+			int[] ibanes = statsscript.ibanes;
 			
 			for (int c = 0; c < 6; c++)
 			{
 				// Each ibanes entry is an index into oattackbanes, so every slot must hold a valid
 				// index, empty slots included.
-				GameObject ooo = bbb.oattackbanes[iii[c]];
+				GameObject oattackbane = attackscript.oattackbanes[ibanes[c]];
 				
-				if (obane == ooo)
+				if (obane == oattackbane)
 				{
 					statsscript.removebane(c);
 					break;
@@ -341,16 +340,15 @@ public class specialcombatactions : MonoBehaviour
 			GameObject opc = turncombat.owhosturn;
 			statsscript = opc.GetComponent<charactersheet>();
 			
-			attackmodes bbb = gameObject.GetComponent<attackmodes>();
+			attackmodes attackscript = gameObject.GetComponent<attackmodes>();
 			
-			int[] iii = new int[6];
-			iii = statsscript.ibanes;
+			int[] ibanes = statsscript.ibanes;
 			
 			for (int c = 0; c < 6; c++)
 			{
-				GameObject ooo = bbb.oattackbanes[iii[c]];
+				GameObject oattackbane = attackscript.oattackbanes[ibanes[c]];
 				
-				if (obane == ooo)
+				if (obane == oattackbane)
 				{
 					statsscript.removebane(c);
 					break;
