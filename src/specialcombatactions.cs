@@ -383,8 +383,7 @@ public class specialcombatactions : MonoBehaviour
 			GameObject opc = turncombat.owhosturn;
 			statsscript = opc.GetComponent<charactersheet>();
 			
-			int[] inflictedbanegrid = new int[20];
-			inflictedbanegrid = statsscript.iinflictedbanescountdown;
+			int[] inflictedbanegrid = statsscript.iinflictedbanescountdown;
 			
 			for (int c = 0; c <= 19; c++)
 			{
@@ -496,8 +495,7 @@ public class specialcombatactions : MonoBehaviour
 			
 			ClickSquare teletargetsquare = teletargetstats.startsquare.GetComponent<ClickSquare>();
 			
-			GameObject[] oadjacentsquares = new GameObject[8];
-			oadjacentsquares = teletargetsquare.adjacentsquares;
+			GameObject[] oadjacentsquares = teletargetsquare.adjacentsquares;
 			
 			for (int i = 0; i < 8; i++)
 			{
@@ -531,8 +529,7 @@ public class specialcombatactions : MonoBehaviour
 	{
 		print("teleport function firing");
 		
-		GameObject opc = oteleportingpc;
-		Squaremove oteleportingpcscript = opc.GetComponent<Squaremove>();
+		Squaremove oteleportingpcscript = oteleportingpc.GetComponent<Squaremove>();
 		
 		//set the square the creature shifts from to open.
 		ClickSquare ostartingsquarescript = oteleportingpcscript.startsquare.GetComponent<ClickSquare>();
