@@ -463,12 +463,12 @@ public class specialcombatactions : MonoBehaviour
 
 	}
 	
-	public void undyinglegion(int iiseoth, GameObject obane, GameObject opc)
+	public void undyinglegion(int iswitch, GameObject obane, GameObject opc)
 	{
-		print ("CCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCC undying legion firig, switch: " + iiseoth + " " + obane + " " + opc);
+		print ("CCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCCC undying legion firig, switch: " + iswitch + " " + obane + " " + opc);
 		
 		// Only switch 12 clears every bane and boon on the given character.
-		if (iiseoth == 12)
+		if (iswitch == 12)
 		{
 			charactersheet pcstats = opc.GetComponent<charactersheet>();
 			pcstats.removeallbanesnboons();
@@ -669,14 +669,14 @@ public class specialcombatactions : MonoBehaviour
 					
 					Squaremove opusherstats = opusher.GetComponent<Squaremove>();
 				
-					GameObject oushershtartsquare = opusherstats.startsquare;
+					GameObject opusherstartsquare = opusherstats.startsquare;
 					
 					//get the stats of what we hit, not nec a pc, I think it can be anything: 
 						
 					Squaremove opushedstats = opushtarget.GetComponent<Squaremove>();
 		
 					// Pushes the target one square, measured from the pusher's square.
-					opushedstats.pcforcedmove(1, 1, oushershtartsquare);
+					opushedstats.pcforcedmove(1, 1, opusherstartsquare);
 					
 					bspecialtiming = false;
 					bpushtiming = false;
