@@ -54,8 +54,7 @@ public class modAgent : MonoBehaviour
   
 
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit[] hits = new RaycastHit[1];
-        hits = Physics.RaycastAll(Camera.main.ScreenPointToRay(Input.mousePosition), 100);
+        RaycastHit[] hits = Physics.RaycastAll(Camera.main.ScreenPointToRay(Input.mousePosition), 100);
 
         RaycastHit hit;
         hit = new RaycastHit();
