@@ -29,7 +29,7 @@ public class Squaremove : MonoBehaviour {
 	public GameObject startsquare = null;
 	private GameObject[] waypointarray = new GameObject[10];
 	public int ithispcsmove = 5;
-	private int imoo=0;
+	private int iwaypoint=0;
 	private bool bDone = false;
 	
 	private guimaster guiscript;
@@ -121,44 +121,44 @@ public class Squaremove : MonoBehaviour {
 
 			GameObject[] tempsquares = new GameObject[8];
 			tempsquares = originclsq.adjacentsquares;
-			int uilen = 0;
+			int ioriginslot = 0;
 			int ichosenone=0;
 			
-			for (uilen=0;uilen<8;uilen++)
+			for (ioriginslot=0;ioriginslot<8;ioriginslot++)
 			{
-				if (tempsquares[uilen]==ooriginsquare)
+				if (tempsquares[ioriginslot]==ooriginsquare)
 				{
-					// The chosen slot is four steps on from the origin's slot, (uilen+4) mod 8, so
+					// The chosen slot is four steps on from the origin's slot, (ioriginslot+4) mod 8, so
 					// an origin in slot 1 sends the unit to slot 5.
-					if (uilen==0)
+					if (ioriginslot==0)
 					{
 						ichosenone=4;
 					}
-					if (uilen==1)
+					if (ioriginslot==1)
 					{
 						ichosenone=5;
 					}
-					if (uilen==2)
+					if (ioriginslot==2)
 					{
 						ichosenone=6;
 					}
-					if (uilen==3)
+					if (ioriginslot==3)
 					{
 						ichosenone=7;
 					}
-					if (uilen==4)
+					if (ioriginslot==4)
 					{
 						ichosenone=0;
 					}
-					if (uilen==5)
+					if (ioriginslot==5)
 					{
 						ichosenone=1;
 					}
-					if (uilen==6)
+					if (ioriginslot==6)
 					{
 						ichosenone=2;
 					}
-					if (uilen==7)
+					if (ioriginslot==7)
 					{
 						ichosenone=3;
 					}
@@ -444,28 +444,28 @@ public class Squaremove : MonoBehaviour {
 		int count=0;
 		if (bispathred)
 		{
-			GameObject oprevioussqaure=null;
+			GameObject oprevioussquare=null;
 			GameObject oprev2ssquare=null;
 			GameObject ocurrentsquare=null;
 			if(bisstart)
 			{
-				imoo=i;
+				iwaypoint=i;
 			}
 			else
 			{
-				imoo=i+1;
+				iwaypoint=i+1;
 			}
-			if(imoo<pathlength&&waypointarray!=null)
+			if(iwaypoint<pathlength&&waypointarray!=null)
 			{
-				oprevioussqaure=waypointarray[imoo];
+				oprevioussquare=waypointarray[iwaypoint];
 			}
-			if(imoo+1<pathlength&&waypointarray!=null)
+			if(iwaypoint+1<pathlength&&waypointarray!=null)
 			{
-				oprev2ssquare=waypointarray[imoo+1];
+				oprev2ssquare=waypointarray[iwaypoint+1];
 			}
-			if(imoo+2<pathlength&&waypointarray!=null)
+			if(iwaypoint+2<pathlength&&waypointarray!=null)
 			{
-				ocurrentsquare=waypointarray[imoo+2];
+				ocurrentsquare=waypointarray[iwaypoint+2];
 			}
 			
 			 
@@ -480,7 +480,7 @@ public class Squaremove : MonoBehaviour {
 				int previous2face=9;
 				for (count=0;count<tempsquares.Length;count++)
 				{
-					if (tempsquares[count]==oprevioussqaure)
+					if (tempsquares[count]==oprevioussquare)
 					{
 						thisfacing = count;
 					}
@@ -488,7 +488,7 @@ public class Squaremove : MonoBehaviour {
 				count = 0;
 				if (thisfacing < 9)
 				{
-					clsq = oprevioussqaure.GetComponent<ClickSquare>();
+					clsq = oprevioussquare.GetComponent<ClickSquare>();
 					tempsquares = clsq.adjacentsquares;
 					for (count=0;count<tempsquares.Length;count++)
 					{
@@ -541,15 +541,15 @@ public class Squaremove : MonoBehaviour {
 		if (go==1)
 		{
 			ClickSquare clsq=other.transform.parent.gameObject.GetComponent<ClickSquare>();
-			int ixone=clsq.isquarezone;
-			GameObject ozone=attackscript.oattackzones[ixone];
+			int izone=clsq.isquarezone;
+			GameObject ozone=attackscript.oattackzones[izone];
 			if(ozone)
 			{
 				zoneeffects zoneeff=ozone.GetComponent<zoneeffects>();
-				charactersheet uacarspheet=gameObject.GetComponent<charactersheet>();
+				charactersheet charsheet=gameObject.GetComponent<charactersheet>();
 				// Each square entered applies bane from its zone's izonestats[2], if the zone
 				// exists.
-				uacarspheet.sufferbane(zoneeff.izonestats[2]);
+				charsheet.sufferbane(zoneeff.izonestats[2]);
 			}
 			if(i<pathlength)
 			{
@@ -626,11 +626,11 @@ public class Squaremove : MonoBehaviour {
 				
 				Plane playerPlane = new Plane(Vector3.up, transform.position);
 				Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-				float huh = 0.0f;
+				float fhitdistance = 0.0f;
 				
-				if (playerPlane.Raycast(ray, out huh))
+				if (playerPlane.Raycast(ray, out fhitdistance))
 				{
-					targetPosition = ray.GetPoint(huh);
+					targetPosition = ray.GetPoint(fhitdistance);
 				}
 			}
 			if (imovestate==1)
@@ -756,9 +756,9 @@ public class Squaremove : MonoBehaviour {
 		
 		//Calculate distance between GameObject position and target position
 		vdestination.y=0f;
-		Vector3 f2eshowitsme = transform.position;
-		f2eshowitsme.y=0f;
-		destinationDistance = Vector3.Distance(vdestination, f2eshowitsme);
+		Vector3 vposition = transform.position;
+		vposition.y=0f;
+		destinationDistance = Vector3.Distance(vdestination, vposition);
 		
 		if (bautomove)
 		{
