@@ -87,10 +87,9 @@ public class Squaremove : MonoBehaviour {
 	
 	public void OnMouseEnter()
 	{
-		int iamimovestate = pcstate.icurrentstate;
 		// Only in move state 3: hovering uses attack mode 1 and clicking uses mode 2, and clicks
 		// over the GUI are ignored.
-		if (iamimovestate==3&&pcstate.bdonothing==false)
+		if (pcstate.icurrentstate==3&&pcstate.bdonothing==false)
 		{
 			attackscript.attackmode(1,startsquare);
 		}
@@ -98,8 +97,7 @@ public class Squaremove : MonoBehaviour {
 	
 	public void OnMouseDown()
 	{
-		int iamimovestate = pcstate.icurrentstate;
-		if (iamimovestate==3&&pcstate.bdonothing==false&&guimaster.bisovergui==false)
+		if (pcstate.icurrentstate==3&&pcstate.bdonothing==false&&guimaster.bisovergui==false)
 		{
 			attackscript.attackmode(2,startsquare);
 		}
@@ -119,8 +117,7 @@ public class Squaremove : MonoBehaviour {
 		{
 			ClickSquare originclsq = startsquare.GetComponent<ClickSquare>();
 
-			GameObject[] tempsquares = new GameObject[8];
-			tempsquares = originclsq.adjacentsquares;
+			GameObject[] tempsquares = originclsq.adjacentsquares;
 			int ioriginslot = 0;
 			int ichosenone=0;
 			
@@ -249,8 +246,7 @@ public class Squaremove : MonoBehaviour {
 			// The corner check in pathline only runs for paths of two or more waypoints.
 			if (waypointarray[i]&&i+1<pathlength)
 			{
-				bool ba=true;
-				pathline(startsquare,waypointarray,ba);
+				pathline(startsquare,waypointarray,true);
 			}
 		}
 		else
@@ -292,7 +288,7 @@ public class Squaremove : MonoBehaviour {
 		gameObject.transform.position=saver;
 		ClickSquare clsq = startsquare.GetComponent<ClickSquare>();
 		ClickSquare clsqtemp;
-		GameObject[] tempsquares = new GameObject[8];
+		GameObject[] tempsquares;
 		GameObject ointrigueplacement = null;
 		GameObject ogoingtotarget = null;
 		
@@ -373,10 +369,9 @@ public class Squaremove : MonoBehaviour {
 		}
 		ClickSquare clsq = startsquare.GetComponent<ClickSquare>();
 		Squaremove sqm=owhosgo.GetComponent<Squaremove>();
-		bool bfactiondifferent=sqm.bispcally;
 		// Only units of the other faction below move state 2 mark their square 7, which forced
 		// moves then treat as blocked.
-		if (bispcally!=bfactiondifferent)
+		if (bispcally!=sqm.bispcally)
 		{
 			if (imovestate<2)
 				clsq.changestate(7);
@@ -472,8 +467,7 @@ public class Squaremove : MonoBehaviour {
 			if (othissquare)
 			{
 				ClickSquare clsq = othissquare.GetComponent<ClickSquare>();
-				GameObject[]tempsquares = new GameObject[8];
-				tempsquares = clsq.adjacentsquares;
+				GameObject[]tempsquares = clsq.adjacentsquares;
 				// 9 means not found, which stops the later comparisons from matching.
 				int thisfacing=9;
 				int previousface=9;
