@@ -243,20 +243,20 @@ public class ClickSquare : MonoBehaviour {
 		icolumcount++;
 		
 		
-		ClickSquare ackcomp = adjacentsquares[0].GetComponent<ClickSquare>();
+		ClickSquare clickcomp = adjacentsquares[0].GetComponent<ClickSquare>();
 		
-		if (ackcomp == null) 
+		if (clickcomp == null) 
 		{
-			gridwall wallskcomp = adjacentsquares[0].GetComponent<gridwall>();
-			if (wallskcomp != null)
+			gridwall wallcomp = adjacentsquares[0].GetComponent<gridwall>();
+			if (wallcomp != null)
 			{
-				wallskcomp.gridrow(icolumcount, irowcount);
+				wallcomp.gridrow(icolumcount, irowcount);
 			}
 			
 		}
 		else
 		{
-			ackcomp.gridrow(icolumcount, irowcount);
+			clickcomp.gridrow(icolumcount, irowcount);
 		}
 		
 	}
@@ -270,26 +270,26 @@ public class ClickSquare : MonoBehaviour {
 	{
 		gridcontrol.osquares[icolumcount, irowcount] = gameObject;
 		
-		ClickSquare ackcomp = adjacentsquares[2].GetComponent<ClickSquare>();
+		ClickSquare clickcomp = adjacentsquares[2].GetComponent<ClickSquare>();
 		
 		
 		
 		irowcount++;
 		
-		if (ackcomp == null) 
+		if (clickcomp == null) 
 		{
-			gridwall wallskcomp = adjacentsquares[2].GetComponent<gridwall>();
-			if (wallskcomp != null)
+			gridwall wallcomp = adjacentsquares[2].GetComponent<gridwall>();
+			if (wallcomp != null)
 			{
-				wallskcomp.gridrow(icolumcount, irowcount);
-				wallskcomp.gridcolum(icolumcount, irowcount);
+				wallcomp.gridrow(icolumcount, irowcount);
+				wallcomp.gridcolum(icolumcount, irowcount);
 			}
 			
 		}
 		else
 		{
-			ackcomp.gridrow(icolumcount, irowcount);
-			ackcomp.gridcolum(icolumcount, irowcount);
+			clickcomp.gridrow(icolumcount, irowcount);
+			clickcomp.gridcolum(icolumcount, irowcount);
 		}
 		
 	}

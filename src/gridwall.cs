@@ -14,18 +14,18 @@ public class gridwall : MonoBehaviour
 		icolumcount++;
 		
 		GameObject onext = neighbour(Vector3.forward);
-		ClickSquare ackcomp = onext.GetComponent<ClickSquare>();
-		if (ackcomp == null)
+		ClickSquare clickcomp = onext.GetComponent<ClickSquare>();
+		if (clickcomp == null)
 		{
-			gridwall wallskcomp = onext.GetComponent<gridwall>();
-			if (wallskcomp != null)
+			gridwall wallcomp = onext.GetComponent<gridwall>();
+			if (wallcomp != null)
 			{
-				wallskcomp.gridrow(icolumcount, irowcount);
+				wallcomp.gridrow(icolumcount, irowcount);
 			}
 		}
 		else
 		{
-			ackcomp.gridrow(icolumcount, irowcount);
+			clickcomp.gridrow(icolumcount, irowcount);
 		}
 	}
 	
@@ -35,20 +35,20 @@ public class gridwall : MonoBehaviour
 		irowcount++;
 		
 		GameObject onext = neighbour(Vector3.right);
-		ClickSquare ackcomp = onext.GetComponent<ClickSquare>();
-		if (ackcomp == null)
+		ClickSquare clickcomp = onext.GetComponent<ClickSquare>();
+		if (clickcomp == null)
 		{
-			gridwall wallskcomp = onext.GetComponent<gridwall>();
-			if (wallskcomp != null)
+			gridwall wallcomp = onext.GetComponent<gridwall>();
+			if (wallcomp != null)
 			{
-				wallskcomp.gridrow(icolumcount, irowcount);
-				wallskcomp.gridcolum(icolumcount, irowcount);
+				wallcomp.gridrow(icolumcount, irowcount);
+				wallcomp.gridcolum(icolumcount, irowcount);
 			}
 		}
 		else
 		{
-			ackcomp.gridrow(icolumcount, irowcount);
-			ackcomp.gridcolum(icolumcount, irowcount);
+			clickcomp.gridrow(icolumcount, irowcount);
+			clickcomp.gridcolum(icolumcount, irowcount);
 		}
 	}
 	
