@@ -63,8 +63,7 @@ public class ClickSquare : MonoBehaviour {
 					|| hit.collider.gameObject.tag == "GridNull" 
 					|| hit.collider.gameObject.tag == "GridWall") {
 					 
-						Collider hitObject = hit.collider;
-						adjacentsquares[0] = hitObject.gameObject;
+						adjacentsquares[0] = hit.collider.gameObject;
 						break;
 				}
 			}
@@ -85,8 +84,7 @@ public class ClickSquare : MonoBehaviour {
 					|| hit.collider.gameObject.tag == "GridNull" 
 					|| hit.collider.gameObject.tag == "GridWall") {
 					 
-						Collider hitObject = hit.collider;
-						adjacentsquares[1] = hitObject.gameObject;
+						adjacentsquares[1] = hit.collider.gameObject;
 						break;
 				}
 			}
@@ -108,8 +106,7 @@ public class ClickSquare : MonoBehaviour {
 					|| hit.collider.gameObject.tag == "GridNull" 
 					|| hit.collider.gameObject.tag == "GridWall") {
 					 
-						Collider hitObject = hit.collider;
-						adjacentsquares[2] = hitObject.gameObject;
+						adjacentsquares[2] = hit.collider.gameObject;
 						break;
 				}
 			}
@@ -129,8 +126,7 @@ public class ClickSquare : MonoBehaviour {
 				if (hit.collider.gameObject.tag == "Grid" 
 					|| hit.collider.gameObject.tag == "GridNull" 
 					|| hit.collider.gameObject.tag == "GridWall") {
-						Collider hitObject = hit.collider;
-						adjacentsquares[3] = hitObject.gameObject;
+						adjacentsquares[3] = hit.collider.gameObject;
 						break;
 				}
 			}
@@ -151,8 +147,7 @@ public class ClickSquare : MonoBehaviour {
 					|| hit.collider.gameObject.tag == "GridNull" 
 					|| hit.collider.gameObject.tag == "GridWall") {
 					 
-						Collider hitObject = hit.collider;
-						adjacentsquares[4] = hitObject.gameObject;
+						adjacentsquares[4] = hit.collider.gameObject;
 						break;
 				}
 			}
@@ -173,8 +168,7 @@ public class ClickSquare : MonoBehaviour {
 					|| hit.collider.gameObject.tag == "GridNull" 
 					|| hit.collider.gameObject.tag == "GridWall") {
 					 
-						Collider hitObject = hit.collider;
-						adjacentsquares[5] = hitObject.gameObject;
+						adjacentsquares[5] = hit.collider.gameObject;
 						break;
 				}
 			}
@@ -195,8 +189,7 @@ public class ClickSquare : MonoBehaviour {
 					|| hit.collider.gameObject.tag == "GridNull" 
 					|| hit.collider.gameObject.tag == "GridWall") {
 					 
-						Collider hitObject = hit.collider;
-						adjacentsquares[6] = hitObject.gameObject;
+						adjacentsquares[6] = hit.collider.gameObject;
 						break;
 				}
 			}
@@ -217,8 +210,7 @@ public class ClickSquare : MonoBehaviour {
 					|| hit.collider.gameObject.tag == "GridNull" 
 					|| hit.collider.gameObject.tag == "GridWall") {
 					 
-						Collider hitObject = hit.collider;
-						adjacentsquares[7] = hitObject.gameObject;
+						adjacentsquares[7] = hit.collider.gameObject;
 						break;
 				}
 			}
@@ -328,11 +320,9 @@ public class ClickSquare : MonoBehaviour {
 	
 	public void OnMouseDown() {
 		
-		int penumdee = pcstate.icurrentstate;
-		
 		// The attack only starts in pcstate state 3, when not blocked, and when the pointer is not
 		// over the GUI, so clicks on the HUD do not pass through.
-		if(penumdee == 3 && !pcstate.bdonothing &&
+		if(pcstate.icurrentstate == 3 && !pcstate.bdonothing &&
               !guimaster.bisovergui) {
 			script.attackmode(2, gameObject);
 		}
