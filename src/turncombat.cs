@@ -97,8 +97,7 @@ public class turncombat : MonoBehaviour
 			// Speed is reset at the start of every turn.
 			pcsheet.speed(999, true);
 
-			int[] ibanearray = new int[6];
-			ibanearray = pcsheet.ibanes;
+			int[] ibanearray = pcsheet.ibanes;
 			// Walks the bane slots from ibanecount down to 0 and fires each active bane's
 			// start-of-turn action, which is mode 11.
 			for(int j = pcsheet.ibanecount; j >= 0; j--) 
@@ -206,8 +205,7 @@ public class turncombat : MonoBehaviour
 
 
 			//INFLICT BANES
-			int[] ibanearray = new int[6];
-			ibanearray = pcsheet.ibanes;
+			int[] ibanearray = pcsheet.ibanes;
 			// End-of-turn bane actions use mode 12.
 			for(int j = pcsheet.ibanecount; j >= 0; j --)
 			{
@@ -226,8 +224,7 @@ public class turncombat : MonoBehaviour
 
 			//TIMEOUT ITEMS
 			
-			int[] ibanecountdownarray = new int[20]; //this represents the timer of each inflicted bane
-			ibanecountdownarray = pcsheet.iinflictedbanescountdown;
+			int[] ibanecountdownarray = pcsheet.iinflictedbanescountdown; //this represents the timer of each inflicted bane
 			// Countdown rule: a slot at 1 moves to 2, and a slot at 2 removes its bane from the
 			// target it was inflicted on and is freed. An effect therefore lasts through one more
 			// end of turn after it is marked.
@@ -239,8 +236,7 @@ public class turncombat : MonoBehaviour
 					GameObject oremovetarget = pcsheet.oinflictedbanes[1, j];
 					charactersheet ctarget = oremovetarget.GetComponent<charactersheet>();
 
-					int[] iremovearray = new int[6];
-					iremovearray = ctarget.ibanes;
+					int[] iremovearray = ctarget.ibanes;
 					for(int k = 0; k < 6; k++)
 					{
 						GameObject obanetemp = attackscript.oattackbanes[iremovearray[k]];
@@ -264,8 +260,7 @@ public class turncombat : MonoBehaviour
 			}
 
 			//ZONE EFFECTS
-			int[] izonetimerarray = new int[20];
-			izonetimerarray = pcsheet.izonescountdown;
+			int[] izonetimerarray = pcsheet.izonescountdown;
 			int izonescounts = pcsheet.izonescount;
 			bool bstilldoingzones = false;
 			// Visits zone slots from izonescount down to 1. A slot at 2 has its sound and
