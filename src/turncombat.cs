@@ -179,8 +179,6 @@ public class turncombat : MonoBehaviour
 		{
 			print("<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<NEW SPECIAL TURN PHASE: " + iturnphase + " FOR: " + owhosturn);
 
-			Squaremove activesquare = owhosturn.GetComponent<Squaremove>();
-
 			actionscript.specialaction(ispecialactions, 5, false, null, null);
 			amiblocked(owhosturn);
 			pcstate.vfocus = owhosturn.transform.position;
@@ -352,8 +350,7 @@ public class turncombat : MonoBehaviour
 
 		pcsheet = oactivpc.GetComponent<charactersheet>();
 		oblockerring = truehomesquare.adjacentsquares;
-		bool shifting = Squaremove.bisshifting;
-		if(shifting == true)
+		if(Squaremove.bisshifting == true)
 		{
 			bdoiblock = false;
 		}
