@@ -230,7 +230,7 @@ public class turncombat : MonoBehaviour
 			{
 				if(ibanecountdownarray[j] == 2)
 				{
-					GameObject obanetempp = pcsheet.oinflictedbanes[0, j];
+					GameObject oinflictedbane = pcsheet.oinflictedbanes[0, j];
 					GameObject oremovetarget = pcsheet.oinflictedbanes[1, j];
 					charactersheet ctarget = oremovetarget.GetComponent<charactersheet>();
 
@@ -239,7 +239,7 @@ public class turncombat : MonoBehaviour
 					{
 						GameObject obanetemp = attackscript.oattackbanes[iremovearray[k]];
 						// Matches by GameObject and removes only the first match on the target.
-						if(obanetempp == obanetemp)
+						if(oinflictedbane == obanetemp)
 						{
 							ctarget.removebane(k);
 							break;
@@ -312,8 +312,8 @@ public class turncombat : MonoBehaviour
 
 			while(bdonotchecknull == false && ichecked++ < 6)
 			{
-				charactersheet planettop = pclistarray[i].GetComponent<charactersheet>();
-				if(planettop.bisdead == true)
+				charactersheet nextpcsheet = pclistarray[i].GetComponent<charactersheet>();
+				if(nextpcsheet.bisdead == true)
 				{
 					i++;
 					if(i >= 6)
@@ -340,15 +340,15 @@ public class turncombat : MonoBehaviour
 	/// A character is blocked when any adjacent Grid square holds a unit from the other side.
 	/// Shifting overrides this.
 	/// </summary>
-	public void amiblocked(GameObject oactivpc)
+	public void amiblocked(GameObject oactivepc)
 	{
 		bool bdoiblock = false;
 
-		Squaremove isquare = oactivpc.GetComponent<Squaremove>();
-		ohomesquare = isquare.startsquare;
+		Squaremove activesquaremove = oactivepc.GetComponent<Squaremove>();
+		ohomesquare = activesquaremove.startsquare;
 		ClickSquare truehomesquare = ohomesquare.GetComponent<ClickSquare>();
 
-		pcsheet = oactivpc.GetComponent<charactersheet>();
+		pcsheet = oactivepc.GetComponent<charactersheet>();
 		oblockerring = truehomesquare.adjacentsquares;
 		if(Squaremove.bisshifting == true)
 		{
@@ -360,12 +360,12 @@ public class turncombat : MonoBehaviour
 			{
 				if(oblockerring[j].tag == "Grid")
 				{
-					ClickSquare isumsquare = oblockerring[j].GetComponent<ClickSquare>();
-					GameObject ohasguyonit = isumsquare.owhosonthis;
+					ClickSquare csquare = oblockerring[j].GetComponent<ClickSquare>();
+					GameObject ohasguyonit = csquare.owhosonthis;
 					if(ohasguyonit)
 					{
 						Squaremove mysquaremove = ohasguyonit.GetComponent<Squaremove>();
-						if(mysquaremove.bispcally != isquare.bispcally)
+						if(mysquaremove.bispcally != activesquaremove.bispcally)
 						{
 							bdoiblock = true;
 						}
@@ -376,7 +376,7 @@ public class turncombat : MonoBehaviour
 
 
 
-		isquare.bisblocked = bdoiblock;
+		activesquaremove.bisblocked = bdoiblock;
 
 		if(bdoiblock == true)
 		{
