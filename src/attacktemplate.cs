@@ -221,28 +221,28 @@ return irange;
 
 public string getfacing(GameObject osquare1, GameObject osquare2)
 {
-int irange;
+int idirection;
 string sfacing;
 ClickSquare ostempa = osquare1.GetComponent<ClickSquare>();
 GameObject[] osquaretempsa = ostempa.adjacentsquares;
 // Starts at 9 so a square that is not adjacent falls through every case and keeps "moo".
-irange=9;
+idirection=9;
 sfacing="moo";
 for (int ti=0;ti<osquaretempsa.Length;ti++)
 {
 	// Neighbour index 0-7 maps to a compass facing, clockwise from 0 = "nn".
 	if (osquaretempsa[ti]==osquare2)
-		{irange=ti;//0-7
+		{idirection=ti;//0-7
 		}
 }
-if (irange==0){sfacing="nn";}
-if (irange==1){sfacing="ne";}
-if (irange==2){sfacing="ee";}
-if (irange==3){sfacing="se";}
-if (irange==4){sfacing="ss";}
-if (irange==5){sfacing="sw";}
-if (irange==6){sfacing="ww";}
-if (irange==7){sfacing="nw";}
+if (idirection==0){sfacing="nn";}
+if (idirection==1){sfacing="ne";}
+if (idirection==2){sfacing="ee";}
+if (idirection==3){sfacing="se";}
+if (idirection==4){sfacing="ss";}
+if (idirection==5){sfacing="sw";}
+if (idirection==6){sfacing="ww";}
+if (idirection==7){sfacing="nw";}
 return sfacing;
 }
 
