@@ -50,14 +50,12 @@ public class attackmodes : MonoBehaviour
 	
 	public GameObject owhichpower(int ipowernum)
 	{
-		GameObject oreturn = oattackpowers[ipowernum];
-		return oreturn;
+		return oattackpowers[ipowernum];
 	}
 
 	public GameObject owhichbooster(int ipowernum)
 	{
-		GameObject oreturn = oattackboosters[ipowernum];
-		return oreturn;
+		return oattackboosters[ipowernum];
 	}
 
 	public void attackmode(int iattackphase, GameObject otargetsquare)
@@ -601,7 +599,7 @@ public class attackmodes : MonoBehaviour
 
 	}
 
-	IEnumerator zonefluff(GameObject osquare, int izone, int isquarecount, int iroutine)
+	IEnumerator zonefluff(GameObject osquare, int izone, int isquareindex, int iroutine)
 	{
 		GameObject ozone = oattackzones[izone];
 		zoneeffects zonescript = ozone.GetComponent<zoneeffects>();
@@ -618,7 +616,7 @@ public class attackmodes : MonoBehaviour
 		}
 		// Only the first square gets the single particle and the sound. It replaces the per-square
 		// particle made just above, which is destroyed first.
-		if (zonescript.ozonesingleparticle != null && isquarecount == 0)
+		if (zonescript.ozonesingleparticle != null && isquareindex == 0)
 		{
 			Destroy(squarescript.ozoneparticle);
 			squarescript.ozoneparticle = Instantiate(zonescript.ozonesingleparticle, osquare.transform.position, Quaternion.identity) as GameObject;
