@@ -22,10 +22,10 @@ public class dialoguehud : MonoBehaviour {
 			myname=cvals.sfullname;
 			tpicture=cvals.txbase;
 		}else if (this.gameObject.tag=="NPC"){
-			convodeets divvies=this.gameObject.GetComponent<convodeets>();
+			convodeets convoscript=this.gameObject.GetComponent<convodeets>();
 			// NPC tooltip reads as object name, colon, then short description.
-			myname=this.gameObject.name+": "+divvies.sdescript;
-			tpicture=divvies.txbase;
+			myname=this.gameObject.name+": "+convoscript.sdescript;
+			tpicture=convoscript.txbase;
 		}else{
 			worldobject wobvalues=this.gameObject.GetComponent<worldobject>();
 			myname=wobvalues.sdescript;

@@ -584,10 +584,10 @@ public class specialcombatactions : MonoBehaviour
 	{
 		if (iswitch ==12)
 		{
-			charactersheet shitstats = ovictim.GetComponent<charactersheet>();
+			charactersheet victimstats = ovictim.GetComponent<charactersheet>();
 			
 			// Switch 12 deals 1 damage to the victim each time it fires.
-			shitstats.takedamage(false, 1, 0, 0, 0);
+			victimstats.takedamage(false, 1, 0, 0, 0);
 		}
 	}
 	
@@ -597,15 +597,15 @@ public class specialcombatactions : MonoBehaviour
 		// must stay paired.
 		if (iswitch == 10) //entering phase 8 of execution of skeletal meteor
 		{
-			charactersheet shitstats = ovictim.GetComponent<charactersheet>();
+			charactersheet victimstats = ovictim.GetComponent<charactersheet>();
 			
 			if (biscancelled) //restores acc to bane if eoynt is killed by dust del is cast out of turn
 			{
-				shitstats.accuracy(1);
+				victimstats.accuracy(1);
 			}
 			else
 			{
-				shitstats.accuracy(-1);
+				victimstats.accuracy(-1);
 			}
 
 		}
@@ -627,12 +627,12 @@ public class specialcombatactions : MonoBehaviour
 			GameObject obane1 = routinescript.oattackbanes[banestats.iupgradedbanes[1]];
 			
 			//step 2, look through the pcs and remove the child banes
-			pcstate scriptstore = gameObject.GetComponent<pcstate>();
+			pcstate pcscript = gameObject.GetComponent<pcstate>();
 			
-			for (int i = 0; i < scriptstore.pcarray.Length; i++)
+			for (int i = 0; i < pcscript.pcarray.Length; i++)
 			{
 
-				GameObject opc = scriptstore.pcarray[i];
+				GameObject opc = pcscript.pcarray[i];
 				charactersheet pcstats = opc.GetComponent<charactersheet>();
 				
 				
