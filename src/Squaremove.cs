@@ -125,8 +125,8 @@ public class Squaremove : MonoBehaviour {
 			{
 				if (tempsquares[ioriginslot]==ooriginsquare)
 				{
-					// The chosen slot is four steps on from the origin's slot, (ioriginslot+4) mod 8, so
-					// an origin in slot 1 sends the unit to slot 5.
+					// The chosen slot is four steps on from the origin's slot, (ioriginslot+4) mod 8,
+					// so an origin in slot 1 sends the unit to slot 5.
 					if (ioriginslot==0)
 					{
 						ichosenone=4;
